@@ -1,0 +1,32 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace std
+{
+	/// <summary>
+	/// Opaque 16-byte copy of a native exception pointer; copying and destroying are done only by
+	/// the native helpers, never by plain assignment.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Size = 16), NativeCppClass]
+	internal struct exception_ptr
+	{
+		private long _Ptr;
+		[SpecialName]
+		public static unsafe void Copy(exception_ptr* A_0, exception_ptr* A_1)
+		{
+			Module1.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
+		}
+		[SpecialName]
+		public static unsafe void Destroy(exception_ptr* A_0)
+		{
+			Module1.__ExceptionPtrDestroy((void*)A_0);
+		}
+	}
+}
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+internal class StringConverter
+{
+}
