@@ -1,0 +1,7 @@
+namespace OCRCLR
+{
+    /// <summary>
+    /// Handler of OCRImpl.OCRLogEvent.
+    /// </summary>
+    public delegate void OCRLogEventHandler(object sender, OCRLogEventArgs e);
+}
