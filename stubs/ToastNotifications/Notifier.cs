@@ -81,6 +81,11 @@ namespace ToastNotifications
                 ShowInTaskbar = false,
                 ShowActivated = false
             };
+            // WPF makes the first window created the application's MainWindow: never a toast.
+            if (Application.Current.MainWindow == window)
+            {
+                Application.Current.MainWindow = null;
+            }
             notification.CloseAction = () =>
             {
                 if (_windows.Contains(window))

@@ -2,9 +2,9 @@
 namespace WindowsInput.Events
 {
     /// <summary>
-    /// Windows virtual-key codes. The hook reports left and right Shift, Ctrl and Alt as
-    /// <see cref="Shift"/>, <see cref="Control"/> and <see cref="Alt"/>; keys without a name here
-    /// still arrive as their number.
+    /// Windows virtual-key codes. The hook reports left and right Shift, Ctrl, Alt and Windows
+    /// keys as <see cref="Shift"/>, <see cref="Control"/>, <see cref="Alt"/> and <see cref="LWin"/>;
+    /// keys without a name here still arrive as their number.
     /// </summary>
     public enum KeyCode
     {
