@@ -251,7 +251,7 @@ namespace CommonRegister.Helpers
         /// </summary>
         /// <param name="r"></param>
         /// <param name="rim"></param>
-        internal static void OnRegisterStateChanged(RegisterResult r, RegisterInfoModel rim)
+        internal static void OnRegisterStateChanged(RegisterResult r, RegisterInfoModel rim = null)
         {
             TryInvoke(() =>
             {

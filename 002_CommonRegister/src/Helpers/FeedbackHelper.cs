@@ -4,10 +4,9 @@ using System.Windows;
 using CommonRegister.ViewModels;
 using CommonRegister.Models.HttpJsons;
 using CommonRegister.Views;
-using TSICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using System.Globalization;
-using CommonRegister.Models.Configs;
 using CommonRegister.Models;
 using CommonRegister.Web;
 

@@ -158,11 +158,11 @@ namespace CommonRegister.HelpersInternal
         }
         #endregion
 
-        internal static int Post<T>(string linksite, object jsonobj, Action<T> ActionDealData, Dictionary<string, string> headers = null, bool isNeedEncrypt = false)
+        internal static int Post<T>(string linksite, object jsonobj, Action<T> ActionDealData, Dictionary<string, string> headers = null, bool isNeedEncrypt = false, bool needAccessToken = false)
         {
             return Request<T>(linksite, jsonobj, ActionDealData, headers, isNeedEncrypt, HttpClientHelper.Post);
         }
-        internal static int Get<T>(string linksite, object jsonobj, Action<T> ActionDealData, Dictionary<string, string> headers = null, bool isNeedEncrypt = false)
+        internal static int Get<T>(string linksite, object jsonobj, Action<T> ActionDealData, Dictionary<string, string> headers = null, bool isNeedEncrypt = false, bool needAccessToken = false)
         {
             return Request<T>(linksite, jsonobj, ActionDealData, headers, isNeedEncrypt, HttpClientHelper.Get);
         }

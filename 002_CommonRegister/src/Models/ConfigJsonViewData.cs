@@ -6,6 +6,10 @@ namespace CommonRegister.Models
     public class ConfigJsonViewData
     {
         public string AgentSupport { get; set; }
+        /// <summary>
+        /// The account server, e.g. http://127.0.0.1:5080.
+        /// </summary>
+        public string BaseUrl { get; set; }
         public Common Common { get; set; }
         public GA GA { get; set; }
         public RegisterInfo RegisterInfo { get; set; }

@@ -380,13 +380,13 @@ namespace CommonRegister.ViewModels
         /// </summary>
         /// <param name="token"></param>
         /// <returns></returns>
-        protected int GetInfo<TData>(string token, string linksite, object jsonobj, Action<TData> setData)
+        protected int GetInfo<TData>(string token, string linksite, object jsonobj = null, Action<TData> httpResponseHandler = null)
         {
             //从网站端获取当前产品信息
             try
             {
                 // An empty or whitespace token returns 200002 and no request is made. The JSON is
-                // handed to setData only through HttpClientHelper.
+                // handed to httpResponseHandler only through HttpClientHelper.
                 if (string.IsNullOrWhiteSpace(token))
                 {
                     return 200002;
@@ -394,7 +394,7 @@ namespace CommonRegister.ViewModels
                 System.Collections.Generic.Dictionary<string, string> headParam = new System.Collections.Generic.Dictionary<string, string>();
                 headParam.Add("Access", "application/json");
                 headParam.Add("Authorization", "Bearer " + token);
-                return HttpClientHelper.Get(linksite, jsonobj, setData, headParam, false);
+                return HttpClientHelper.Get(linksite, jsonobj, httpResponseHandler, headParam, false);
             }
             catch (Exception ex)
             {

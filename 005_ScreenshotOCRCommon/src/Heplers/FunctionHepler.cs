@@ -25,9 +25,9 @@ namespace ScreenshotOCRCommon.Heplers
         static DownloadManager _downloadMgr = null;
         static string SelectedOCRFlag = null;
         static CultureInfo currentcultureInfo = null;
-        static Window Owner = null;
+        static Window Owner;
         static bool _isAddOCRevent = true;
-        static ScreenshotView _screenShot = null;
+        static ScreenshotView _screenShot;
         static object _lockObj = new object();
         static bool IsDisplayTitle = false;
         //当前下载截图图片
@@ -37,7 +37,7 @@ namespace ScreenshotOCRCommon.Heplers
         public static string OCRImagPath;
         static string _trlabel = "en";
         //主显示界面
-        static MainWindow _mainWindow = null;
+        static MainWindow _mainWindow;
         /// <summary>
         /// 翻译的内容
         /// </summary>
@@ -303,7 +303,7 @@ namespace ScreenshotOCRCommon.Heplers
             {
                 // With no network, the waits space out the toasts. The method then returns an
                 // empty string and does not download.
-                if (!WebSiteHelper.NetworkPing("download.ocrmodels.example"))  //没网
+                if (!WebSiteHelper.NetworkPing(JsonHepler.GetJsonValue("ServerUrl")))  //没网
                 {
                     isHaveWifi = false;
                     Thread.Sleep(1500);
@@ -314,7 +314,7 @@ namespace ScreenshotOCRCommon.Heplers
                 }
                 OCRLogHelper.WriteLog("DownloadStart=======>");
                 string zipName = SelectedOCRFlag + ".zip";
-                string downUrl = $"https://download.ocrmodels.example/downloads/RecModel/" + zipName;
+                string downUrl = JsonHepler.GetJsonValue("ServerUrl") + "/downloads/RecModel/" + zipName;
                 DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(selectedFilePath, langsFile);
                 DownloadParamesMgr.Instance.DownloadUrl = downUrl;
                 // The download runs asynchronously here, so the value returned below is whatever
@@ -523,7 +523,7 @@ namespace ScreenshotOCRCommon.Heplers
             {
 
                 string zipName = SelectedOCRFlag + ".zip";
-                string downUrl = $"https://download.ocrmodels.example/downloads/RecModel/" + zipName;
+                string downUrl = JsonHepler.GetJsonValue("ServerUrl") + "/downloads/RecModel/" + zipName;
                 DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(selectedFilePath, langsFile);
                 DownloadParamesMgr.Instance.DownloadUrl = downUrl;
                 StartDownload();

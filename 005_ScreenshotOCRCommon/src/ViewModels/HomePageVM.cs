@@ -10,7 +10,6 @@
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Controls;
-    using ScreenshotOCRCommon.Native.ClassData;
     using TS.Common.Helper; //webhelper ,
     using ScreenshotOCRCommon.Enum;
     using ScreenshotOCRCommon.Message;
@@ -533,7 +532,7 @@
                 {
                     OCRState = OCRState.Start;
                     //判断当前网络是否与互连网连接
-                    if (!WebSiteHelper.NetworkPing("download.example"))
+                    if (!WebSiteHelper.NetworkPing(JsonHepler.GetJsonValue("ServerUrl")))
                     {
                         CommonAction.OnGACollect("ScreenShotOCR", "NetWorkError", "");
                         OCRState = OCRState.NoConnection;
@@ -542,7 +541,7 @@
                     }
 
                     //下载指定语言的OCR模型
-                    string url = "https://download.example/downloads/RecModel/" + SelectedOCRFlag + ".zip"; ;
+                    string url = JsonHepler.GetJsonValue("ServerUrl") + "/downloads/RecModel/" + SelectedOCRFlag + ".zip"; ;
                     // The zip is saved into RecModel. The completion handler looks for it there as
                     // "<flag>.zip", so these two paths must agree.
                     DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(currentOcrFilePath, fileName);

@@ -1,0 +1,26 @@
+using CommonRegister.Helpers;
+using CommonRegister.ViewModels.NewRegister;
+
+namespace CommonRegister.Views.ViewHelpers
+{
+    /// <summary>
+    /// What the log-on header control drives for the e-mail and password account (Domestic).
+    /// </summary>
+    internal class CtlLoginUserHelper2 : CtlLoginUserHelper
+    {
+        public override ILogonViewModel ViewModel
+        {
+            get { return LogonAccountViewModel.Instance; }
+        }
+
+        public override object ViewData
+        {
+            get { return LogonAccountViewModel.Instance.ViewData; }
+        }
+
+        public override void ShowRegister()
+        {
+            RegisterWithoutWrapperHelper.ShowRegister();
+        }
+    }
+}

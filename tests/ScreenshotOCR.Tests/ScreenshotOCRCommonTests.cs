@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading.Tasks;
+using ScreenshotOCRCommon.Heplers;
+using ScreenshotOCRCommon.Manager;
+using SkiaSharp;
+using StandInServer;
+using Xunit;
+
+namespace ScreenshotOCR.Tests
+{
+    /// <summary>
+    /// ScreenshotOCRCommon's recognition and model download, as the program joins them.
+    /// </summary>
+    [Collection("OCRImpl")]
+    public class ScreenshotOCRCommonTests
+    {
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ScreenshotOCRCommonTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// Lays out RecModel/&lt;flag&gt;/ from the bundled Latin model, its dictionary passed through map.
+        /// </summary>
+        private static void LayOutModel(string root, string flag, Func<string, string> map)
+        {
+            string bundled = Path.Combine(AppContext.BaseDirectory, "models", "v5");
+            string dir = Path.Combine(root, "RecModel", flag);
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(bundled, "latin_PP-OCRv5_rec_mobile_infer.onnx"), Path.Combine(dir, "rec.onnx"));
+            File.WriteAllLines(Path.Combine(dir, "dict.txt"), File.ReadAllLines(Path.Combine(bundled, "ppocrv5_latin_dict.txt")).Select(map));
+        }
+
+        private static string DrawImage(string path, string words)
+        {
+            using (SKBitmap bitmap = new SKBitmap(480, 120))
+            {
+                using (SKCanvas canvas = new SKCanvas(bitmap))
+                using (SKFont font = new SKFont(SKTypeface.Default, 40))
+                using (SKPaint paint = new SKPaint { Color = SKColors.Black })
+                {
+                    canvas.Clear(SKColors.White);
+                    canvas.DrawText(words, 20, 75, font, paint);
+                }
+                using (FileStream stream = File.Create(path))
+                {
+                    bitmap.Encode(stream, SKEncodedImageFormat.Png, 100);
+                }
+            }
+            return path;
+        }
+
+        [Fact]
+        public void DoRecognition_WithChangedLanguage_LoadsItsModelReadsTheImageAndClearsTheFlag()
+        {
+            string root = NewFolder();
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Setting.json"), Path.Combine(root, "Setting.json"));
+            LayOutModel(root, "en", line => line);
+            // Only the fr model, with its upper-cased dictionary, reads "hello" as "HELLO".
+            LayOutModel(root, "fr", line => line.ToUpperInvariant());
+            string image = DrawImage(Path.Combine(root, "words.png"), "hello world");
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = root;
+            try
+            {
+                FunctionHepler.ChangeOCRResourcesBasePath(root);
+                // The first call of the process loads its language (en) whatever the flag says.
+                FunctionHepler.DoRecognition("en", image, out string text);
+                JsonHepler.ChangeJson("isChangeLan", "True");
+
+                Assert.Equal(0, FunctionHepler.DoRecognition("fr", image, out text));
+                Assert.Contains("HELLO", text);
+                Assert.Equal("False", JsonHepler.GetJsonValue("isChangeLan"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+        }
+
+        private static bool Download(string url, string dir)
+        {
+            TaskCompletionSource<bool> done = new TaskCompletionSource<bool>();
+            DownloadManager manager = new DownloadManager();
+            manager.DownloadCompletedEvent += (sender, e) => done.TrySetResult(e.IsSuccess);
+            manager.DownloadCancelledEvent += (sender, e) => done.TrySetResult(false);
+            manager.StartDownload(dir, url);
+            Assert.True(done.Task.Wait(60000));
+            return done.Task.Result;
+        }
+
+        [Fact]
+        public void DownloadManager_SavesTheModelZipUnderTheUrlFileName()
+        {
+            string dir = NewFolder();
+            using (Server server = Server.Start())
+            {
+                Assert.True(Download(server.BaseUrl + "/downloads/RecModel/de.zip", dir));
+            }
+            using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(dir, "de.zip")))
+            {
+                Assert.Equal(new[] { "de/dict.txt", "de/rec.onnx" }, zip.Entries.Select(e => e.FullName).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void DownloadManager_NotFound_ReportsFailureAndLeavesNoFile()
+        {
+            string dir = NewFolder();
+            using (Server server = Server.Start())
+            {
+                Assert.False(Download(server.BaseUrl + "/downloads/RecModel/ja.zip", dir));
+            }
+            Assert.Empty(Directory.GetFiles(dir));
+        }
+    }
+}
