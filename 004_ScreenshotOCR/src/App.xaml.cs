@@ -1,19 +1,15 @@
 using AppService;
 using AppService.Component;
-using AppService.Component.Components;
 using AppService.Core;
 using DllWrapper.Register;
 using Hardcodet.Wpf.TaskbarNotification;
 using Microsoft.Win32;
 using ScreenshotOCR.Dialog;
 using ScreenshotOCR.Enum;
-using ScreenshotOCR.Extends;
 using ScreenshotOCR.Heplers;
-using ScreenshotOCR.Manager;
 using ScreenshotOCR.Model;
 using ScreenshotOCR.Models;
 using ScreenshotOCR.ViewModels;
-using ScreenshotOCR.Windows;
 using ScreenshotOCRCommon;
 using ScreenshotOCRCommon.Controls.ScreenShot;
 using ScreenshotOCRCommon.Enum;
@@ -37,9 +33,7 @@ using System.Windows;
 using System.Windows.Media;
 using ToastNotifications;
 using ToastNotifications.Lifetime.Clear;
-using ToastNotifications.Messages;
 using TS.Common.Helper;
-using TS.Common.Security;
 using TS.Downloader;
 using TS.MvvmLight.Ioc;
 using TS.MvvmLight.Messaging;
@@ -226,6 +220,10 @@ namespace ScreenshotOCR
             // resource must be defined before this runs.
             _taskbar = (TaskbarIcon)FindResource("Taskbar");
             _taskbar.Resources = Application.Current.Resources;
+            // The same models folder ScreenShot_CloseWindow sets, so batch OCR before any capture
+            // finds its models.
+            var ocrBasePath = AppDomain.CurrentDomain.BaseDirectory.Substring(0, System.Windows.Forms.Application.StartupPath.IndexOf(':')) + @":\";
+            FunctionHepler.ChangeOCRResourcesBasePath(Path.Combine(ocrBasePath, "ProgramData", "ZendeLioImageTranslator"));
 
             ToastHepler.ShowWait += ShowWaitToast;
             ToastHepler.ShowWarn += ShowWarnToast;
@@ -560,7 +558,7 @@ namespace ScreenshotOCR
                     // dialog closes, so the shortcut is created.
                     _firstStart = false;
                     Automatically();
-                    Window firstStartDialog = new FirstStartDialog();
+                    Window firstStartDialog = new FirstInstallationAboutDialog();
                     firstStartDialog.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
                     firstStartDialog.Topmost = true;
                     firstStartDialog.ShowDialog();
@@ -669,7 +667,7 @@ namespace ScreenshotOCR
             }
             return true;
         }
-        private void TranslateSuccess(string TranslatestateResText)
+        private void TranslateSuccess(string md5Code, string TranslatestateResText)
         {
             // Counted before the clipboard step, so a use is recorded even when copying is turned
             // off.

@@ -1,6 +1,5 @@
 using System.Windows;
 using CommonRegister.Helpers;
-using TS.Common.Helpers;
 using TS.UI.Controls;
 
 namespace ScreenshotOCR.Dialog

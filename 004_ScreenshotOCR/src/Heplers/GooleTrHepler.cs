@@ -36,9 +36,9 @@ namespace ScreenshotOCR.Heplers
                         // the catch below logs it before the browser opens. The URL is copied
                         // before launching, so it is on the clipboard even if Process.Start fails.
                         Clipboard.SetDataObject(url);
-                        // Under .NET Framework, Process.Start with a URL uses shell execute by
-                        // default, which opens the default browser.
-                        Process.Start(url);
+                        // A URL opens in the default browser only through shell execute, which
+                        // Process.Start no longer uses by default.
+                        Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
                         try
                         {
                             Task.Run(()=> { });
@@ -55,7 +55,7 @@ namespace ScreenshotOCR.Heplers
                     // For example, tarFlag "fr" and text "hi there" give
                     // "...tl=fr&text=hi+there&op=translate".
                     url = $"{parameters}{tarFlag}&text={encode}&op=translate";
-                    Process.Start(url);
+                    Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
                 }
                
             }

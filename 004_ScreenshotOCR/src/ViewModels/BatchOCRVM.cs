@@ -228,6 +228,7 @@ namespace ScreenshotOCR.ViewModels
             SetUpVM.ChangeHotkey += BatchOCRVM_ChangeHotkey;
 
             SetUpVM.Changelanguage += SetUpVM_Changelanguage;
+            SetUpVM.ChangeOCRLanguage += SetUpVM_ChangeOCRLanguage;
 
             LoadData();
             isViewActivity = true;
@@ -664,7 +665,7 @@ namespace ScreenshotOCR.ViewModels
                 if (!Directory.Exists(Path.Combine(programDataUserPath, "RecModel", SelectedOCRFlag)))
                 {
                     BlockingCollectionCount = ImageOCRList.Count;
-                    if (!WebSiteHelper.NetworkPing("models.example"))
+                    if (!WebSiteHelper.NetworkPing(JsonHepler.GetJsonValue("ServerUrl")))
                     {
                         BatchOCRType = BatchOCRPageType.Networkexception;
                         foreach (ImageInfo item in ImageOCRList)
@@ -677,7 +678,7 @@ namespace ScreenshotOCR.ViewModels
                         GAHelper.AsynSendGAReport("BatchOCR", "NetWorkError", "");
                         return;
                     }
-                    string downloadUrl = "https://models.example/downloads/RecModel/" + SelectedOCRFlag + ".zip";
+                    string downloadUrl = JsonHepler.GetJsonValue("ServerUrl") + "/downloads/RecModel/" + SelectedOCRFlag + ".zip";
                     DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(programDataUserPath, "RecModel");
                     DownloadParamesMgr.Instance.DownloadUrl = downloadUrl;
                     StartDownload();  

@@ -3,7 +3,6 @@ using AppService.VVM;
 using ScreenshotOCR.Heplers;
 using ScreenshotOCR.Model;
 using ScreenshotOCRCommon.Heplers;
-using ScreenshotOCRCommon.Model;
 using System;
 using System.Linq;
 using TS.MvvmLight.Command;
@@ -145,7 +144,7 @@ namespace ScreenshotOCR.ViewModels
             }
             else if (hotkey == ConfigurationInfo.Instance.ImportPictureHotKey)
             {
-                NewImportImageHotKey = Components.LanSer.GetString("Impotr_images") + "(" + hotkey + ")";
+                NewImportImageHotKey = Components.LanSer.GetString("Import_images") + "(" + hotkey + ")";
             }
         }
         private bool _isRegister;

@@ -1,5 +1,5 @@
 using AppService.VVM;
-using CommonRegister.Enum;
+using CommonRegister.Enums;
 using CommonRegister.Helpers;
 using CommonRegister.Models.HttpJsons;
 using ScreenshotOCR.Enum;
@@ -76,7 +76,7 @@ namespace ScreenshotOCR.ViewModels
             {
                 // For registered users, the host is checked first. If it cannot be reached, the
                 // network-error page is shown and no permission request is sent.
-                if (!WebSiteHelper.NetworkPing("download.vendor.example"))
+                if (!WebSiteHelper.NetworkPing(ScreenshotOCRCommon.Heplers.JsonHepler.GetJsonValue("ServerUrl")))
                 {
                     OntrialDialogPageType = OntrialDialogPage.Networkexception;
                     return;

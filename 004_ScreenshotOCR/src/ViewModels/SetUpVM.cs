@@ -2,7 +2,6 @@ using AppService.Core;
 using AppService.Component;
 using CommonRegister.Helpers;
 using ScreenshotOCR.Heplers;
-using ScreenshotOCR.Tool;
 using System.Collections.Generic;
 using System.Windows.Input;
 using TS.MvvmLight.Command;
@@ -16,7 +15,6 @@ using ScreenshotOCR.Model;
 using AppService.VVM;
 using System;
 using System.Threading;
-using ScreenshotOCRCommon.ModelClasses;
 using ScreenshotOCRCommon.Heplers;
 using System.Windows.Controls;
 using System.Windows.Forms;
@@ -850,7 +848,7 @@ namespace ScreenshotOCR.ViewModels
                     App._taskbar.ContextMenu.Resources = System.Windows.Application.Current.Resources;
                 }
 
-                TSCommon.Invoke("ChangedLanguage", ltemInfo.Culture);
+                TSCommon.ProductHepler.Instance().ChangedLanguage(ltemInfo.Culture);
                 ConfigurationInfo.Instance.CurrentLanguage = Components.LanSer.CurrentInfo.DisplayName;
                 ResourceDictionaryHelper.InitLanguageResource(Components.LanSer.CurrentInfo.Culture);
                 CommomData.OCRList = ScreenshotOCRCommon.Heplers.GetResourceFileHelper.GetOCRLanInfo(Components.LanSer.CurrentInfo.Name);
