@@ -194,6 +194,7 @@ namespace ScreenshotOCR
                     instructionSetDialog.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
                     instructionSetDialog.Topmost = true;
                     instructionSetDialog.ShowDialog();
+                    Shutdown();
                     return;
                 }
                 // CheckLib may block in a modal download dialog, so the main window opens only

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using OCRCLR;
-using SkiaSharp;
 using Xunit;
 
 namespace ScreenshotOCR.Tests
@@ -14,41 +13,16 @@ namespace ScreenshotOCR.Tests
     {
         private static readonly string s_resources = LayOutLatinModel();
 
-        /// <summary>
-        /// RecModel/en/ laid out from RapidOcrNet's bundled Latin model (copied beside the tests).
-        /// </summary>
         private static string LayOutLatinModel()
         {
             string root = Path.Combine(Path.GetTempPath(), "OcrClrTests");
-            string dir = Path.Combine(root, "RecModel", "en");
-            string bundled = Path.Combine(AppContext.BaseDirectory, "models", "v5");
-            Directory.CreateDirectory(dir);
-            File.Copy(Path.Combine(bundled, "latin_PP-OCRv5_rec_mobile_infer.onnx"), Path.Combine(dir, "rec.onnx"), true);
-            File.Copy(Path.Combine(bundled, "ppocrv5_latin_dict.txt"), Path.Combine(dir, "dict.txt"), true);
+            OcrTestData.LayOutModel(root, "en", line => line);
             return root;
         }
 
         private static string DrawImage(string name, string words)
         {
-            string path = Path.Combine(s_resources, name);
-            using (SKBitmap bitmap = new SKBitmap(480, 120))
-            {
-                using (SKCanvas canvas = new SKCanvas(bitmap))
-                using (SKFont font = new SKFont(SKTypeface.Default, 40))
-                using (SKPaint paint = new SKPaint { Color = SKColors.Black })
-                {
-                    canvas.Clear(SKColors.White);
-                    if (words != null)
-                    {
-                        canvas.DrawText(words, 20, 75, font, paint);
-                    }
-                }
-                using (FileStream stream = File.Create(path))
-                {
-                    bitmap.Encode(stream, SKEncodedImageFormat.Png, 100);
-                }
-            }
-            return path;
+            return OcrTestData.DrawImage(Path.Combine(s_resources, name), words);
         }
 
         private static OCRImpl LoadLatin()

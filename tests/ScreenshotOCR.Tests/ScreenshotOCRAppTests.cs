@@ -42,17 +42,6 @@ namespace ScreenshotOCR.Tests
         }
 
         [Fact]
-        public void AppConfig_MissingKeyReadsNullAndWritingAddsIt()
-        {
-            var helper = new AppConfigHelper(_configPath);
-            Assert.Null(helper.ReadConfig("Other"));
-
-            helper.WriteConfig(new KeyValuePair<string, string>("Other", "1"));
-
-            Assert.Equal("1", new AppConfigHelper(_configPath).ReadConfig("Other"));
-        }
-
-        [Fact]
         public void HotKeyText_BecomesTheChordKeysAndBack()
         {
             // As App builds a listener's chord from the stored text and SetUpVM writes pressed keys.

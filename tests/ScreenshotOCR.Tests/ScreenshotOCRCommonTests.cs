@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ScreenshotOCRCommon.Heplers;
 using ScreenshotOCRCommon.Manager;
-using SkiaSharp;
 using StandInServer;
 using Xunit;
 
@@ -24,46 +23,15 @@ namespace ScreenshotOCR.Tests
             return dir;
         }
 
-        /// <summary>
-        /// Lays out RecModel/&lt;flag&gt;/ from the bundled Latin model, its dictionary passed through map.
-        /// </summary>
-        private static void LayOutModel(string root, string flag, Func<string, string> map)
-        {
-            string bundled = Path.Combine(AppContext.BaseDirectory, "models", "v5");
-            string dir = Path.Combine(root, "RecModel", flag);
-            Directory.CreateDirectory(dir);
-            File.Copy(Path.Combine(bundled, "latin_PP-OCRv5_rec_mobile_infer.onnx"), Path.Combine(dir, "rec.onnx"));
-            File.WriteAllLines(Path.Combine(dir, "dict.txt"), File.ReadAllLines(Path.Combine(bundled, "ppocrv5_latin_dict.txt")).Select(map));
-        }
-
-        private static string DrawImage(string path, string words)
-        {
-            using (SKBitmap bitmap = new SKBitmap(480, 120))
-            {
-                using (SKCanvas canvas = new SKCanvas(bitmap))
-                using (SKFont font = new SKFont(SKTypeface.Default, 40))
-                using (SKPaint paint = new SKPaint { Color = SKColors.Black })
-                {
-                    canvas.Clear(SKColors.White);
-                    canvas.DrawText(words, 20, 75, font, paint);
-                }
-                using (FileStream stream = File.Create(path))
-                {
-                    bitmap.Encode(stream, SKEncodedImageFormat.Png, 100);
-                }
-            }
-            return path;
-        }
-
         [Fact]
         public void DoRecognition_WithChangedLanguage_LoadsItsModelReadsTheImageAndClearsTheFlag()
         {
             string root = NewFolder();
             File.Copy(Path.Combine(AppContext.BaseDirectory, "Setting.json"), Path.Combine(root, "Setting.json"));
-            LayOutModel(root, "en", line => line);
+            OcrTestData.LayOutModel(root, "en", line => line);
             // Only the fr model, with its upper-cased dictionary, reads "hello" as "HELLO".
-            LayOutModel(root, "fr", line => line.ToUpperInvariant());
-            string image = DrawImage(Path.Combine(root, "words.png"), "hello world");
+            OcrTestData.LayOutModel(root, "fr", line => line.ToUpperInvariant());
+            string image = OcrTestData.DrawImage(Path.Combine(root, "words.png"), "hello world");
             string cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = root;
             try

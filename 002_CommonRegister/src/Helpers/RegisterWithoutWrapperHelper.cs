@@ -67,6 +67,11 @@ namespace CommonRegister.Helpers
                 return;
             }
             LogonViewModel.CheckPCNumbs();
+            // The host logs out when the computer count is exceeded: no stale permissions then.
+            if (!IsRegisted)
+            {
+                return;
+            }
             AccountInfoViewModel.GetZendeLioPermissions(LogonViewModel.ViewData.UserInfo?.access_token);
         }
 

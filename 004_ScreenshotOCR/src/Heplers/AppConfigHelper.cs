@@ -26,24 +26,12 @@ namespace ScreenshotOCR.Heplers
         }
 
         /// <summary>
-        /// Sets the key to the value, adding the key when it is not there, and saves the file.
+        /// Sets the value of the key and saves the file.
         /// </summary>
         public void WriteConfig(KeyValuePair<string, string> setting)
         {
             XDocument doc = XDocument.Load(_configPath);
-            XElement element = FindSetting(doc, setting.Key);
-            if (element == null)
-            {
-                XElement appSettings = doc.Root.Element("appSettings");
-                if (appSettings == null)
-                {
-                    appSettings = new XElement("appSettings");
-                    doc.Root.Add(appSettings);
-                }
-                element = new XElement("add", new XAttribute("key", setting.Key));
-                appSettings.Add(element);
-            }
-            element.SetAttributeValue("value", setting.Value);
+            FindSetting(doc, setting.Key).SetAttributeValue("value", setting.Value);
             doc.Save(_configPath);
         }
 

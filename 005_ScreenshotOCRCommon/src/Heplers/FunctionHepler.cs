@@ -464,8 +464,9 @@ namespace ScreenshotOCRCommon.Heplers
                           
                         }
                         // Without an owner, the window is centred on screen instead of placed
-                        // relative to one.
-                        if (owner != null)
+                        // relative to one. A closed owner (the result window just closed, when it
+                        // was the application's MainWindow) cannot own it either.
+                        if (owner != null && owner.IsVisible)
                         {
                             _mainWindow.Owner = owner;
                         }

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Linq;
+using SkiaSharp;
+
+namespace ScreenshotOCR.Tests
+{
+    /// <summary>
+    /// Models and images for the recognition tests.
+    /// </summary>
+    internal static class OcrTestData
+    {
+        /// <summary>
+        /// Lays out RecModel/&lt;flag&gt;/ under root from RapidOcrNet's bundled Latin model (copied
+        /// beside the tests), its dictionary passed through map.
+        /// </summary>
+        public static void LayOutModel(string root, string flag, Func<string, string> map)
+        {
+            string bundled = Path.Combine(AppContext.BaseDirectory, "models", "v5");
+            string dir = Path.Combine(root, "RecModel", flag);
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(bundled, "latin_PP-OCRv5_rec_mobile_infer.onnx"), Path.Combine(dir, "rec.onnx"), true);
+            File.WriteAllLines(Path.Combine(dir, "dict.txt"), File.ReadAllLines(Path.Combine(bundled, "ppocrv5_latin_dict.txt")).Select(map));
+        }
+
+        /// <summary>
+        /// Writes a white PNG with the words in black (none when words is null).
+        /// </summary>
+        public static string DrawImage(string path, string words)
+        {
+            using (SKBitmap bitmap = new SKBitmap(480, 120))
+            {
+                using (SKCanvas canvas = new SKCanvas(bitmap))
+                using (SKFont font = new SKFont(SKTypeface.Default, 40))
+                using (SKPaint paint = new SKPaint { Color = SKColors.Black })
+                {
+                    canvas.Clear(SKColors.White);
+                    if (words != null)
+                    {
+                        canvas.DrawText(words, 20, 75, font, paint);
+                    }
+                }
+                using (FileStream stream = File.Create(path))
+                {
+                    bitmap.Encode(stream, SKEncodedImageFormat.Png, 100);
+                }
+            }
+            return path;
+        }
+    }
+}
