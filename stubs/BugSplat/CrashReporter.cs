@@ -1,5 +1,5 @@
-// Stand-in for the BugSplat crash-report service: each handler raises exceptionHandled and writes
-// a text report into a "crashes" folder beside the program; nothing is uploaded.
+// Stand-in for the BugSplat crash-report service: each handler writes a text report into a
+// "crashes" folder beside the program, then raises exceptionHandled; nothing is uploaded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,7 +34,7 @@ namespace BugSplat
         private static string _version;
 
         /// <summary>
-        /// Raised with each exception reported, before its report is written.
+        /// Raised with each exception reported, after its report is written.
         /// </summary>
         public static event ExceptionHandledEventHandler exceptionHandled;
 
@@ -101,8 +101,6 @@ namespace BugSplat
 
         private static void Report(Exception e, bool unhandled)
         {
-            exceptionHandled?.Invoke(e);
-
             StringBuilder text = new StringBuilder();
             text.AppendLine($"Database: {_database}");
             text.AppendLine($"Application: {_application} {_version}");
@@ -120,6 +118,7 @@ namespace BugSplat
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "crashes");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, $"crash-{DateTime.Now:yyyyMMdd-HHmmss-fff}.txt"), text.ToString());
+            exceptionHandled?.Invoke(e);
 
             if (unhandled && ExitOnError)
             {

@@ -1,12 +1,14 @@
-// Stand-in for the vendor's servers (account API, file downloads) over HttpListener on
+// Stand-in for the vendor's servers (account API, file downloads, usage events) over HttpListener on
 // 127.0.0.1. Each part maps its routes in its own partial file; state is kept in memory.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
+using System.Web;
 
 namespace StandInServer
 {
@@ -30,6 +32,13 @@ namespace StandInServer
             Port = port;
             MapAccountApi();
             MapDownloads();
+            // The program's usage events (GAHelper), posted as a form: printed, not kept.
+            Map("POST", "collect", (context, rest) =>
+            {
+                var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+                Console.WriteLine("Usage event: " + form["ec"] + " / " + form["ea"] + " / " + form["el"]);
+                Reply(context, new byte[0], "text/plain");
+            });
         }
 
         /// <summary>

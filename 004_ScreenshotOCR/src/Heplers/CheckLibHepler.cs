@@ -22,11 +22,12 @@ namespace ScreenshotOCR.Heplers
         }
 
         /// <summary>
-        /// True when the Visual C++ runtime is installed.
+        /// True when the Visual C++ 2015-2022 runtime is installed: its vcruntime140_1.dll, which the
+        /// engine's onnxruntime.dll loads, is not part of the older 2015 runtime.
         /// </summary>
         public static bool IsHavelib()
         {
-            return File.Exists(Path.Combine(Environment.SystemDirectory, "vcruntime140.dll"));
+            return File.Exists(Path.Combine(Environment.SystemDirectory, "vcruntime140_1.dll"));
         }
 
         /// <summary>

@@ -11,7 +11,8 @@ namespace ScreenshotOCR.Heplers
     public static class KeyCodeExtensions
     {
         /// <summary>
-        /// The KeyCode of a key's text, ignoring case; KeyCode.None for text that names no key.
+        /// The KeyCode of a key's text (a name, ignoring case, or a number); KeyCode.None for text that
+        /// names no key.
         /// </summary>
         public static KeyCode ToKeyCode(this string key)
         {
@@ -26,7 +27,7 @@ namespace ScreenshotOCR.Heplers
             {
                 return KeyCode.D0 + (key[0] - '0');
             }
-            return System.Enum.TryParse(key, true, out KeyCode keyCode) && System.Enum.IsDefined(keyCode) ? keyCode : KeyCode.None;
+            return System.Enum.TryParse(key, true, out KeyCode keyCode) ? keyCode : KeyCode.None;
         }
 
         /// <summary>

@@ -501,7 +501,7 @@ namespace ScreenshotOCR.ViewModels
                     // A value that already has three parts ignores further keys, as does a key
                     // already in the list. For example, "Ctrl+Shift+A" splits into 3 parts, so a
                     // fourth key is dropped.
-                    if (strsplit.Count > 2 || strsplit.Contains(e.Data.Key.ToString()))
+                    if (strsplit.Count > 2 || strsplit.Contains(e.Data.Key.ToStr()))
                     {
                         return;
                     }
@@ -521,7 +521,7 @@ namespace ScreenshotOCR.ViewModels
                 else
                 {
                     var strsplit = NewBatchHotKey.Split('+').ToList();
-                    if (strsplit.Count > 2 || strsplit.Contains(e.Data.Key.ToString()))
+                    if (strsplit.Count > 2 || strsplit.Contains(e.Data.Key.ToStr()))
                     {
                         return;
                     }
@@ -541,7 +541,7 @@ namespace ScreenshotOCR.ViewModels
                 else
                 {
                     var strsplit = NewImportImageHotKey.Split('+').ToList();
-                    if (strsplit.Count > 2 || strsplit.Contains(e.Data.Key.ToString()))
+                    if (strsplit.Count > 2 || strsplit.Contains(e.Data.Key.ToStr()))
                     {
                         return;
                     }
@@ -1019,6 +1019,7 @@ namespace ScreenshotOCR.ViewModels
             GAHelper.AsynSendGAReport("Setting", "OCRLanguage", SelectedOCRFlag);
             JsonHepler.ChangeJson("OCRSelectlanguage", SelectedOCRFlag);
             JsonHepler.ChangeJson("OCRSelectlanguageValue", this.OCRSelectlanguageValue);
+            JsonHepler.ChangeJson("isChangeLan", true.ToString());
             ChangeOCRLanguage?.Invoke();
         }
 

@@ -25,6 +25,8 @@ namespace ScreenshotOCRCommon.Heplers
         static DownloadManager _downloadMgr = null;
         static string SelectedOCRFlag = null;
         static CultureInfo currentcultureInfo = null;
+        // This field, _screenShot and _mainWindow have no "= null": that initializer would make
+        // the type initializer load WPF, which the tests' run time (plain .NET) does not have.
         static Window Owner;
         static bool _isAddOCRevent = true;
         static ScreenshotView _screenShot;
