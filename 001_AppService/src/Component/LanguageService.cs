@@ -142,10 +142,8 @@ namespace AppService.Component
             }
             ApplyLanguage(lang.Resource, _applyAppSource);
 
-            // This lookup is case-sensitive on Name only, so a match found by culture or different
-            // casing applies resources but skips the registry write, the event and the _current
-            // update.
-            var current = languages.Find(p => p.Name == name);
+            // The item found above, by file name or culture, is stored and announced.
+            var current = lang;
                 if (current != null)
                 {
                     SetRegisterLanguageName(current.Name);
@@ -214,6 +212,12 @@ namespace AppService.Component
             {
                 throw new FileNotFoundException("Can not find the language resource.");
             }
+            // A second Init with languages already loaded keeps the merged dictionary and language.
+            if (languages.Count != 0)
+            {
+                return;
+            }
+
             // The first dictionary is applied before any language is chosen so every key exists
             // even if later languages lack some.
             _applyAppSource = new ResourceDictionary();
@@ -222,8 +226,6 @@ namespace AppService.Component
             //app.xaml原来合并字典中应用第一个资源字典
             ApplyLanguage(res.FirstOrDefault(), _applyAppSource);
 
-            // A second Init with languages already loaded returns here, without merging another
-            // dictionary or changing language.
             if (languages.Count == 0)
             {
                 res.ForEach(p =>

@@ -10,7 +10,7 @@ namespace AppService.Core
     public class ObservableObject<T> : FrameworkElement, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",typeof(T),typeof(ObservableObject<T>),new PropertyMetadata(null, ValueChangedCallback));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",typeof(T),typeof(ObservableObject<T>),new PropertyMetadata(default(T), ValueChangedCallback));
 
         public T Value
         {

@@ -28,11 +28,11 @@ namespace AppService.Core
                     instance = fe.DataContext;
                     parent = fe.Parent ?? fe.TemplatedParent;
                 }
-                else if (AssociatedObject is FrameworkContentElement)
+                else if (usercontrol is FrameworkContentElement)
                 {
                     instance = (usercontrol as FrameworkContentElement)?.DataContext;
                     parent = (usercontrol as FrameworkContentElement)?.Parent ??
-                                (usercontrol as FrameworkElement)?.TemplatedParent;
+                                (usercontrol as FrameworkContentElement)?.TemplatedParent;
                 }
                 if (instance == null)
                 {

@@ -168,20 +168,21 @@ namespace AppService.VVM
                 if (_currentView.ViewModel != null)
                 {
                     ((FrameworkElement)_currentView).DataContext = _currentView.ViewModel;
-                    // On this path the view model is only assigned. OnActivate is not called and
-                    // ViewLoadEvent is not wired.
+                    // A view navigated to before is activated again; its ViewLoadEvent is already
+                    // wired.
+                    (_currentView.ViewModel as IViewModel)?.OnActivate();
                     return;
                 }
                 var vm = GetViewModel(_currentView);
                 ((FrameworkElement)_currentView).DataContext = vm;
                 if (vm == null)
                 {
-                    Component.Components.Logger.Warn($"Can not find {_currentView} ViewModel.");
+                    Component.Components.Logger?.Warn($"Can not find {_currentView} ViewModel.");
                     return;
                 }
 
                 // Caching the view model means a later navigation to this same view instance takes
-                // the early return above, without OnActivate.
+                // the early return above.
                 _currentView.ViewModel = vm;
                 var newViewModel = vm as IViewModel;
                 newViewModel.OnActivate();

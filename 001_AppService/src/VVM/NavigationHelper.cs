@@ -70,9 +70,14 @@ namespace AppService.VVM
         /// </summary>
         private static string GetUriString(Type viewType)
         {
-            string dllUri = viewType.FullName;
+            string dllUri = viewType.FullName.Replace(".", "/");
             string dllName = viewType.Assembly.GetName().Name;
-            return dllUri.Replace(".", "/").Replace(dllName, "/" + dllName + ";component") + ".xaml";
+            // Only the leading assembly name becomes the ;component prefix.
+            if (dllUri.StartsWith(dllName + "/"))
+            {
+                dllUri = "/" + dllName + ";component" + dllUri.Substring(dllName.Length);
+            }
+            return dllUri + ".xaml";
         }
     }
 }
