@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using CommonRegister.Enums;
 using CommonRegister.Helpers;
+using CommonRegister.HelpersInternal;
 using CommonRegister.Models;
 using CommonRegister.Models.HttpJsons;
+using CommonRegister.Models.HttpJsons.AccountSystem;
 using CommonRegister.ViewModels;
 using CommonRegister.ViewModels.NewRegister;
 using StandInServer;
@@ -108,6 +111,8 @@ namespace ScreenshotOCR.Tests
             var email = NewAccount("secret1");
             Assert.Equal(0, LogOn(email, "secret1"));
             Assert.True(RegisterWithoutWrapperHelper.IsRegisted);
+            // The log-on's bearer token goes with its own request only.
+            Assert.Equal((int)EnumResultType.TokenExpired, HttpClientHelper.Post<object>("/api/v1/check/permission", new CheckPermissionJson(), data => { }));
         }
 
         [Fact]
@@ -125,6 +130,30 @@ namespace ScreenshotOCR.Tests
             var email = NewAccount("secret1");
             Assert.Equal((int)EnumResultType.EmailPwdInputError, LogOn(email, "secret2"));
             Assert.False(RegisterWithoutWrapperHelper.IsRegisted);
+
+            // A second start while the first runs is not run.
+            var vm = LogonAccountViewModel.Instance;
+            int results = 0;
+            Action<EnumResultType, ViewDataBase> count = (r, vd) =>
+            {
+                if (vd == vm.ViewData)
+                {
+                    Interlocked.Increment(ref results);
+                }
+            };
+            RegisterViewModelBase.VMActionResult += count;
+            try
+            {
+                vm.Logon(email, "secret2");
+                vm.Logon(email, "secret2");
+                Assert.True(SpinWait.SpinUntil(() => results > 0, Timeout));
+                SpinWait.SpinUntil(() => results > 1, TimeSpan.FromSeconds(2));
+                Assert.Equal(1, results);
+            }
+            finally
+            {
+                RegisterViewModelBase.VMActionResult -= count;
+            }
         }
 
         [Fact]

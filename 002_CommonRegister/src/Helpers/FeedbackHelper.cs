@@ -100,9 +100,9 @@ namespace CommonRegister.Helpers
                     }
                     feedBackView.ShowDialog();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    //不处理异常
+                    LogHelper.WriteExceptionLog("ShowFeedbackView", ex);
                 }
             }));
 
@@ -191,15 +191,17 @@ namespace CommonRegister.Helpers
                     s.Finish();
                     s.Close();
                 }
-
-                if (copy)
-                {
-                    Directory.Delete(filesPath, true);
-                }
             }
             catch (Exception e)
             {
                 Console.WriteLine("Exception during processing {0}", e);
+            }
+            finally
+            {
+                if (copy)
+                {
+                    Directory.Delete(filesPath, true);
+                }
             }
 
 

@@ -51,6 +51,7 @@ namespace CommonRegister.HelpersInternal
                 };
                 curDialog.FuncManualCloseResult = funcClickCloseButton;
             }
+            curDialog.Title = title;
             curDialog.Width = width + curDialog.Padding.Left + curDialog.Padding.Right;
             curDialog.SetContent(content);
             curDialog.ResizeMode = ResizeMode.NoResize;

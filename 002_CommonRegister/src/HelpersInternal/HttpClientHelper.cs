@@ -39,24 +39,23 @@ namespace CommonRegister.HelpersInternal
             {
                 HttpContent httpContent = new StringContent(strJson);
                 httpContent.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-                Task<HttpResponseMessage> httpResponseMsg;
-                if (headers != null && headers.Count > 0)
+                using (var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = httpContent })
                 {
-                    foreach (var item in headers)
+                    Task<HttpResponseMessage> httpResponseMsg;
+                    if (headers != null && headers.Count > 0)
                     {
-                        if (client.DefaultRequestHeaders.Contains(item.Key))
+                        foreach (var item in headers)
                         {
-                            client.DefaultRequestHeaders.Remove(item.Key);
+                            request.Headers.Add(item.Key, item.Value);
                         }
-                        client.DefaultRequestHeaders.Add(item.Key, item.Value);
                     }
+                    httpResponseMsg = client.SendAsync(request);
+                    if (httpResponseMsg.Result.StatusCode == HttpStatusCode.OK)
+                    {
+                        return httpResponseMsg.Result.Content.ReadAsStringAsync().Result;
+                    }
+                    return string.Empty;
                 }
-                httpResponseMsg = client.PostAsync(url, httpContent);
-                if (httpResponseMsg.Result.StatusCode == HttpStatusCode.OK)
-                {
-                    return httpResponseMsg.Result.Content.ReadAsStringAsync().Result;
-                }
-                return string.Empty;
             }
             catch (Exception)
             {
@@ -86,6 +85,7 @@ namespace CommonRegister.HelpersInternal
                     {
                         return httpResponseMsg.Result.Content.ReadAsStringAsync().Result;
                     }
+                    httpResponseMsg.Result.Dispose();
                     return string.Empty;
                 }
 

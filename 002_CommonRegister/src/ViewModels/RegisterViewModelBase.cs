@@ -202,16 +202,18 @@ namespace CommonRegister.ViewModels
         /// </summary>
         private void SingleThreadRun(Func<int> func)
         {
-            // Checked before the task starts and only set inside the task, so two calls close
-            // together can both get past this check.
-            if (ViewData.IsRunning)
+            // Checked and set together, so of two calls close together only the first runs.
+            lock (ViewData)
             {
-                LogHelper.WriteLog($"the method {func.Method.Name} of {this.GetType().Name} will not run.Because this is running now.");
-                return;
+                if (ViewData.IsRunning)
+                {
+                    LogHelper.WriteLog($"the method {func.Method.Name} of {this.GetType().Name} will not run.Because this is running now.");
+                    return;
+                }
+                ViewData.IsRunning = true;
             }
             Task.Factory.StartNew(() =>
             {
-                ViewData.IsRunning = true;
                 ViewData.IsStopping = false;
                 ViewData.ResultValue = 0;
                 int runRet = 0;
@@ -392,7 +394,7 @@ namespace CommonRegister.ViewModels
                     return 200002;
                 }
                 System.Collections.Generic.Dictionary<string, string> headParam = new System.Collections.Generic.Dictionary<string, string>();
-                headParam.Add("Access", "application/json");
+                headParam.Add("Accept", "application/json");
                 headParam.Add("Authorization", "Bearer " + token);
                 return HttpClientHelper.Get(linksite, jsonobj, httpResponseHandler, headParam, false);
             }
