@@ -615,9 +615,13 @@ namespace ScreenshotOCR
             string strVersion = string.Empty;
             try
             {
-                ManagementObjectSearcher wmi = new ManagementObjectSearcher("SELECT Version FROM Win32_OperatingSystem");
-                var wmiGet = wmi.Get().Cast<ManagementObject>();
-                var answer = (from x in wmiGet select x.GetPropertyValue("Version")).FirstOrDefault();
+                object answer;
+                using (ManagementObjectSearcher wmi = new ManagementObjectSearcher("SELECT Version FROM Win32_OperatingSystem"))
+                using (ManagementObjectCollection results = wmi.Get())
+                {
+                    var wmiGet = results.Cast<ManagementObject>();
+                    answer = (from x in wmiGet select x.GetPropertyValue("Version")).FirstOrDefault();
+                }
                 string strOSArchitecture = Environment.Is64BitOperatingSystem ? "X64" : "X86";
                 strVersion = string.Format("{0} {1}", answer, strOSArchitecture);
             }
@@ -706,8 +710,8 @@ namespace ScreenshotOCR
                 });
             }
             // _hideForm is the value last read in ScreenShot_CloseWindow, not a fresh read of the
-            // setting.
-            if (_hideForm)
+            // setting; the notice tells of a copy, so it shows only when one was made.
+            if (_hideForm && _isOCRCopy)
             {
                 NotifierHepler.Notifier.ShowSuccess(Components.LanSer.GetString("Recognition_results_copied"), false, false);
             }
@@ -1520,7 +1524,15 @@ namespace ScreenshotOCR
             }
             catch (Exception e)
             {
-                Console.WriteLine("DownLibError======>:" + e);
+                Logger.Error("DownLibError======>:" + e);
+                // Startup waits on the modal download dialog, so it closes whatever failed.
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    if (_downlibDialog.IsVisible)
+                    {
+                        _downlibDialog.Close();
+                    }
+                });
             }
         }
 

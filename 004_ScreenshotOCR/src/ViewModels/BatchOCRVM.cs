@@ -194,6 +194,10 @@ namespace ScreenshotOCR.ViewModels
             }
         }
         private static DownloadManager _downloadMgr = null;
+        /// <summary>
+        /// The language of the model being downloaded, which the user may change meanwhile.
+        /// </summary>
+        private string _downloadOCRFlag;
         public static Logger logger = new Logger();
         private int _blockingCollectionCount;
         public int BlockingCollectionCount
@@ -366,7 +370,7 @@ namespace ScreenshotOCR.ViewModels
                 while (WaitOCRListCollection.Count > 0)
                 {
                     BlockingCollectionCount = WaitOCRListCollection.Count;
-                    WaitOCRListCollection.Take();
+                    WaitOCRListCollection.TryTake(out _);
                 }
             }
             catch (Exception)
@@ -421,8 +425,11 @@ namespace ScreenshotOCR.ViewModels
                         }
                     }
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    logger.Error("ExportDocument=======>" + ex);
+                    NotifierHepler.Notifier.ShowWarn(AppService.Component.Components.LanSer.GetString("Failed"), false, false);
+                }
             }
 
         }
@@ -498,12 +505,15 @@ namespace ScreenshotOCR.ViewModels
                     GAHelper.AsynSendGAReport("BatchOCR", "NetWorkError", "");
 
                     var delitem = ImageOCRList.Where(p => p.ImagePath == imagePath && p.OCRTextRes == "").FirstOrDefault();
-                    delitem.OCRState = ImageOCRState.Fail;
-                    delitem.OCRTextRes = "";
+                    if (delitem != null)
+                    {
+                        delitem.OCRState = ImageOCRState.Fail;
+                        delitem.OCRTextRes = "";
+                    }
                     while (WaitOCRListCollection.Count>0)
                     {
                         BlockingCollectionCount = WaitOCRListCollection.Count;
-                        var delItem = WaitOCRListCollection.Take();
+                        WaitOCRListCollection.TryTake(out string delItem);
                         foreach (var item in ImageOCRList.Where(p => p.ImagePath == delItem && p.OCRTextRes == "").ToList())
                         {
                             item.OCRState = ImageOCRState.Fail;
@@ -576,7 +586,7 @@ namespace ScreenshotOCR.ViewModels
                                     while (WaitOCRListCollection.Count > 0)
                                     {
                                         BlockingCollectionCount = WaitOCRListCollection.Count;
-                                        var delItem = WaitOCRListCollection.Take();
+                                        WaitOCRListCollection.TryTake(out string delItem);
                                         foreach (var item in ImageOCRList.Where(p => p.ImagePath == delItem && p.OCRTextRes == "").ToList())
                                         {
                                             item.OCRState = ImageOCRState.Fail;
@@ -590,11 +600,14 @@ namespace ScreenshotOCR.ViewModels
 
                                 }
                             }
-                            File.Delete(tempFile);
                         }
                         catch (Exception ex)
                         {
                             Logger.Error("WaitOCRListWrong=======>" + ex.Message + ex);
+                        }
+                        finally
+                        {
+                            File.Delete(tempFile);
                         }
                     }
                 }
@@ -629,7 +642,7 @@ namespace ScreenshotOCR.ViewModels
             {
                 OCRResText = "";
 
-                foreach (ImageInfo item in ImageOCRList)
+                foreach (ImageInfo item in ImageOCRList.ToList())
                 {
                     item.OCRState = ImageOCRState.Wait;
                     item.OCRTextRes = "";
@@ -644,7 +657,7 @@ namespace ScreenshotOCR.ViewModels
                         while (WaitOCRListCollection.Count > 0)
                         {
                             BlockingCollectionCount = WaitOCRListCollection.Count;
-                            WaitOCRListCollection.Take();
+                            WaitOCRListCollection.TryTake(out _);
                         }
                     }
                     catch (Exception)
@@ -668,7 +681,7 @@ namespace ScreenshotOCR.ViewModels
                     if (!WebSiteHelper.NetworkPing(JsonHepler.GetJsonValue("ServerUrl")))
                     {
                         BatchOCRType = BatchOCRPageType.Networkexception;
-                        foreach (ImageInfo item in ImageOCRList)
+                        foreach (ImageInfo item in ImageOCRList.ToList())
                         {
                             item.OCRState = ImageOCRState.Fail;
                             item.OCRTextRes = "";
@@ -681,11 +694,12 @@ namespace ScreenshotOCR.ViewModels
                     string downloadUrl = JsonHepler.GetJsonValue("ServerUrl") + "/downloads/RecModel/" + SelectedOCRFlag + ".zip";
                     DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(programDataUserPath, "RecModel");
                     DownloadParamesMgr.Instance.DownloadUrl = downloadUrl;
+                    _downloadOCRFlag = SelectedOCRFlag;
                     StartDownload();  
                 }
                 else
                 {
-                    foreach (var item in ImageOCRList)
+                    foreach (var item in ImageOCRList.ToList())
                     {
                         WaitOCRListCollection.Add(item.ImagePath);
                         BlockingCollectionCount = WaitOCRListCollection.Count;
@@ -724,12 +738,12 @@ namespace ScreenshotOCR.ViewModels
                         logger.Info("Resources downloaded successfully");
                         var savePath = FunctionHepler.CurrentOCRFilePath;
                         var model = "RecModel";
-                        var filename = SelectedOCRFlag + ".zip";
+                        var filename = _downloadOCRFlag + ".zip";
                         var filePath = Path.Combine(savePath, model, filename);
                         DecompressFile(filePath, Path.Combine(savePath, model));
 
 
-                        foreach (var item in ImageOCRList)
+                        foreach (var item in ImageOCRList.ToList())
                         {
                             WaitOCRListCollection.Add(item.ImagePath);
                             BlockingCollectionCount = WaitOCRListCollection.Count;
@@ -744,7 +758,7 @@ namespace ScreenshotOCR.ViewModels
                 {
                     BatchOCRType = BatchOCRPageType.Networkexception;
                     GAHelper.AsynSendGAReport("BatchOCR", "NetWorkError", "");
-                    foreach (var item in ImageOCRList)
+                    foreach (var item in ImageOCRList.ToList())
                     {
                         item.OCRState = ImageOCRState.Fail;
                         item.OCRTextRes = "";
@@ -769,7 +783,7 @@ namespace ScreenshotOCR.ViewModels
         {
             try
             {
-                string _7zRunPath = Path.Combine(Directory.GetCurrentDirectory(), "7z", "7z.exe");
+                string _7zRunPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "7z", "7z.exe");
                 string _7zArguments = "x " + "\"" + zipFilepath + "\"" + " -o" + "\"" + FileDir + "\"" + " -y";
 
                 System.Diagnostics.Process pro = new System.Diagnostics.Process();

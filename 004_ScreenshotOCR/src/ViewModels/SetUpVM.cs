@@ -34,11 +34,13 @@ namespace ScreenshotOCR.ViewModels
         private bool _importImagehotKeyIsFocus;
         /// <summary>
         /// Baselines for ChangeHotKey: each change is judged against these and a rejected edit
-        /// reverts to them. They stay empty until HotKeyGirdLoad reads them from the settings file.
+        /// reverts to them. They stay null until HotKeyGirdLoad reads them from the settings file,
+        /// and ChangeHotKey saves nothing against a null baseline.
         /// </summary>
-        private string OldHotKey = string.Empty;
-        private string OldBatchHotKey = string.Empty;
-        private string OldImportImageHotKey = string.Empty;
+        private string OldHotKey = null;
+        private string OldBatchHotKey = null;
+        private string OldImportImageHotKey = null;
+        private WindowsInput.Events.Sources.IKeyboardEventSource _keyboard;
 
         public delegate void ChangeLanguage();
         public delegate void ChangedHotKey(string hotkey);
@@ -476,7 +478,8 @@ namespace ScreenshotOCR.ViewModels
         {
             UpdateConfiguration();
             //监听
-            Capture.Global.KeyboardAsync(true).KeyDown += Keyboard_KeyDown;
+            _keyboard = Capture.Global.KeyboardAsync(true);
+            _keyboard.KeyDown += Keyboard_KeyDown;
         }
 
         /// <summary>
@@ -554,9 +557,12 @@ namespace ScreenshotOCR.ViewModels
         }
         #endregion
 
+        /// <summary>
+        /// Stops recording keys: the settings window has closed.
+        /// </summary>
         public void Dispose()
         {
-
+            _keyboard.KeyDown -= Keyboard_KeyDown;
         }
 
         public DelegateCommand<object> TranslatSelectItemClickCommand
@@ -1035,7 +1041,7 @@ namespace ScreenshotOCR.ViewModels
             string str1 = null;
             CommomData.TrList.TryGetValue(SelectedTrFlag, out str1);
             this.TrSelectlanguageValue = str1;
-            JsonHepler.ChangeJson("TrSelectlanguageValue", ConfigurationInfo.Instance.TrSelectlanguageValue);
+            JsonHepler.ChangeJson("TrSelectlanguageValue", this.TrSelectlanguageValue);
             this.SelectedOCRFlag = ScreenshotOCRCommon.Heplers.JsonHepler.GetJsonValue().FirstOrDefault(q => q.Key == "OCRSelectlanguage").Value.ToString();
             string str2 = null;
             // A key missing from the list leaves str2 null, and that null is saved.

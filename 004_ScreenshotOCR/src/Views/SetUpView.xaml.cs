@@ -32,6 +32,7 @@ namespace ScreenshotOCR.Views
         private void ModernWindow_Closing(object sender, CancelEventArgs e)
         {
             _vm?.CloseCommand.Execute(null);
+            _vm?.Dispose();
         }
 
         /// <summary>
