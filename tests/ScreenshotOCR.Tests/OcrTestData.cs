@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using SkiaSharp;
 
@@ -21,6 +22,28 @@ namespace ScreenshotOCR.Tests
             Directory.CreateDirectory(dir);
             File.Copy(Path.Combine(bundled, "latin_PP-OCRv5_rec_mobile_infer.onnx"), Path.Combine(dir, "rec.onnx"), true);
             File.WriteAllLines(Path.Combine(dir, "dict.txt"), File.ReadAllLines(Path.Combine(bundled, "ppocrv5_latin_dict.txt")).Select(map));
+        }
+
+        /// <summary>
+        /// A zip of a &lt;flag&gt;/ folder holding a dictionary, as the server serves a model.
+        /// </summary>
+        public static string ModelZip(string root, string flag)
+        {
+            string source = Path.Combine(root, "zipped");
+            Directory.CreateDirectory(Path.Combine(source, flag));
+            File.WriteAllText(Path.Combine(source, flag, "dict.txt"), "a");
+            string zip = Path.Combine(root, flag + ".zip");
+            ZipFile.CreateFromDirectory(source, zip);
+            lock (typeof(OcrTestData))
+            {
+                // The program runs 7z\7z.exe beside it; off Windows the stand-in's apphost is 7z.
+                string sevenZip = Path.Combine(AppContext.BaseDirectory, "7z");
+                if (!File.Exists(Path.Combine(sevenZip, "7z.exe")))
+                {
+                    File.Copy(Path.Combine(sevenZip, "7z"), Path.Combine(sevenZip, "7z.exe"));
+                }
+            }
+            return zip;
         }
 
         /// <summary>

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
+using ScreenshotOCRCommon.Enum;
 using ScreenshotOCRCommon.Heplers;
 using ScreenshotOCRCommon.Manager;
 using StandInServer;
@@ -44,11 +46,47 @@ namespace ScreenshotOCR.Tests
                 Assert.Equal(0, FunctionHepler.DoRecognition("fr", image, out text));
                 Assert.Contains("HELLO", text);
                 Assert.Equal("False", JsonHepler.GetJsonValue("isChangeLan"));
+
+                // The timed run, as the hidden-window capture makes it: the text, as a success.
+                List<OCRState> states = new List<OCRState>();
+                FunctionHepler.IsOCRAvailable available = () => true;
+                FunctionHepler.ChangeOCRState changed = states.Add;
+                FunctionHepler.IsOCRavailable += available;
+                FunctionHepler.ChangeOCRstate += changed;
+                try
+                {
+                    Assert.Contains("HELLO", FunctionHepler.MainDoRecognition("fr", image));
+                    Assert.Equal(new[] { OCRState.Start, OCRState.Success }, states);
+                }
+                finally
+                {
+                    FunctionHepler.IsOCRavailable -= available;
+                    FunctionHepler.ChangeOCRstate -= changed;
+                }
             }
             finally
             {
                 Environment.CurrentDirectory = cwd;
             }
+        }
+
+        [Fact]
+        public void DecompressFile_RunsTheExtractorBesideTheProgramFromAnyWorkingDirectory()
+        {
+            string root = NewFolder();
+            string zip = OcrTestData.ModelZip(root, "de");
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = root;
+            try
+            {
+                FunctionHepler.DecompressFile(zip, Path.Combine(root, "RecModel"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+            Assert.True(File.Exists(Path.Combine(root, "RecModel", "de", "dict.txt")));
+            Assert.False(File.Exists(zip));
         }
 
         private static bool Download(string url, string dir)

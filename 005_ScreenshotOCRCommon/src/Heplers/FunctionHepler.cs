@@ -103,8 +103,8 @@ namespace ScreenshotOCRCommon.Heplers
                 DateTime startTime = DateTime.Now;
                 res = Translate.DoTranslate(srcLanguage, targetLanguage, inputText.Trim(), out outputText);
                 var time =DateTime.Now-startTime;
-                // Seconds is the component, not the total. A 61 s call reports "1".
-                CommonAction.OnGACollect("Translate", "Result", time.Seconds.ToString()+"_"+outputText?.Length);
+                // Whole seconds in all: a 61 s call reports "61".
+                CommonAction.OnGACollect("Translate", "Result", ((int)time.TotalSeconds).ToString()+"_"+outputText?.Length);
             }
             catch (Exception ex)
             {
@@ -199,15 +199,16 @@ namespace ScreenshotOCRCommon.Heplers
                 OCRLogHelper.WriteLog("Enum.TranslateState.Start=======>End");
                 Boolean isTimeOut = false;
                 ManualResetEvent ev = new ManualResetEvent(false);
+                string trResText = string.Empty;
                 //带超时的处理
                 Thread thread = new Thread(() =>
                 {
                     try
                     {
                         OCRLogHelper.WriteLog("Enum.TranslateState.Start=======>End");
-                        // Writes straight into the static _trResText, which this method returns
-                        // after the wait.
-                        int res = DoTranslate(tarLanguage, inputText, out _trResText, srcLangue);
+                        // Writes into this call's own trResText, which becomes _trResText only
+                        // when it arrives in time; a late worker changes nothing shared.
+                        int res = DoTranslate(tarLanguage, inputText, out trResText, srcLangue);
                         CommonAction.OnGACollect("Translate", "InterfaceError", res.ToString());
                     }
                     catch (Exception ex)
@@ -223,16 +224,20 @@ namespace ScreenshotOCRCommon.Heplers
                 thread.IsBackground = true;
                 thread.Start();
                 bool isOK = WaitHandle.WaitAll(new WaitHandle[] { ev }, 30000);
-                if (thread.IsAlive || !isOK)
+                if (!isOK)
                     isTimeOut = true;
                 if (isTimeOut)
                 {
+                    _trResText = string.Empty;
                     CommonAction.OnGACollect("Translate", "Timeout", "");
                     if(ChangeTranslatestate!=null)
                         ChangeTranslatestate(TranslateState.overtime);
                 }
                 else
                 {
+                    // The worker has set the event and so is done with it.
+                    ev.Dispose();
+                    _trResText = trResText;
                     if(ChangeTranslatestate!=null)
                         ChangeTranslatestate(TranslateState.Success);
                     // Empty input forces an empty result. That result is then reported as overtime
@@ -262,8 +267,7 @@ namespace ScreenshotOCRCommon.Heplers
             {
                 OCRLogHelper.WriteErrorLog("MainDoTranslate=======>End" + ex.Message + ex);
             }
-            // After a timeout this is the previous translation, or one still being written by the
-            // worker thread.
+            // Empty after a timeout.
             return _trResText;
         }
         #endregion
@@ -395,30 +399,37 @@ namespace ScreenshotOCRCommon.Heplers
             ChangeOCRstate?.Invoke(OCRState.Start);
             Boolean isTimeOut = false;
             ManualResetEvent ev = new ManualResetEvent(false);
+            // This call's own result: a worker that outlives the wait changes nothing shared.
+            string ocrResText = string.Empty;
             //带超时的处理
             Thread thread = new Thread(() =>
             { try {
-                    isnull = DoRecognition(tarInfo, imgpath, out _OCRResText);
+                    isnull = DoRecognition(tarInfo, imgpath, out ocrResText);
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    OCRLogHelper.WriteErrorLog("MainDoRecognition=======>" + ex.Message + ex);
+                }
                 finally {
                     ev.Set();
                 }
             });
             thread.IsBackground = true;
             thread.Start();
-            // Both signal and thread state are checked. A finished wait with the thread still
-            // alive is also counted as a timeout.
+            // The worker sets the event as its last step, so the signal alone tells it finished.
             bool isOK = WaitHandle.WaitAll(new WaitHandle[] { ev }, 30000);
-            if (thread.IsAlive || !isOK)
+            if (!isOK)
                 isTimeOut = true;
             if (isTimeOut)
             {
+                _OCRResText = string.Empty;
                 CommonAction.OnGACollect("ScreenShotOCR", "Timeout", "");
                 ChangeOCRstate?.Invoke(OCRState.overtime);
             }
             else
             {
+                ev.Dispose();
+                _OCRResText = ocrResText;
                 if (isnull == 0)
                 {
                     ChangeOCRstate?.Invoke(OCRState.Success);
@@ -428,7 +439,7 @@ namespace ScreenshotOCRCommon.Heplers
 
 
             }
-            // After a timeout this returns the previous result, not an empty string.
+            // Empty after a timeout.
             return _OCRResText;
         }
         /// <summary>
@@ -572,8 +583,8 @@ namespace ScreenshotOCRCommon.Heplers
         }
 
         /// <summary>
-        /// On success, unpacks &lt;flag&gt;.zip into RecModel and then runs the full recognition
-        /// again with the stored arguments. Failed downloads are ignored.
+        /// On success, unpacks &lt;flag&gt;.zip into RecModel and then, once the model is there, runs
+        /// the full recognition again with the stored arguments. Failed downloads are ignored.
         /// </summary>
         static void OnDownloadCompletedEventHandle(object sender, Message.DownloadCompletedEventArgs args)
         {
@@ -590,8 +601,12 @@ namespace ScreenshotOCRCommon.Heplers
                             string zipName = SelectedOCRFlag + ".zip";
                             //通过压缩包名称解压
                             DecompressFile(Path.Combine(selectedFilePath, langsFile, zipName), Path.Combine(selectedFilePath, langsFile));
-                            _isShow = true;
-                            MainDoRecognition(SelectedOCRFlag, ScreenShotimgPath, currentcultureInfo, ProductName, Owner, IsDisplayTitle);
+                            // Without the unpacked model, recognition would only download it again.
+                            if (Directory.Exists(Path.Combine(selectedFilePath, langsFile, SelectedOCRFlag)))
+                            {
+                                _isShow = true;
+                                MainDoRecognition(SelectedOCRFlag, ScreenShotimgPath, currentcultureInfo, ProductName, Owner, IsDisplayTitle);
+                            }
                         }
                         catch (Exception ex)
                         {
@@ -624,39 +639,40 @@ namespace ScreenshotOCRCommon.Heplers
         {
             try
             {
-                string sZipPathOnly = Path.Combine(Directory.GetCurrentDirectory(), "7z", "7z.exe");
+                string sZipPathOnly = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "7z", "7z.exe");
 
                 string sParameter = "x \"" + zipFilepath + "\" -o\"" + FileDir + "\" -y";
 
-                Process pro = new Process();
-
-                pro.StartInfo.FileName = sZipPathOnly;
-
-                pro.StartInfo.Arguments = sParameter;
-
-                pro.StartInfo.UseShellExecute = false;
-
-                pro.StartInfo.RedirectStandardInput = true;
-
-                pro.StartInfo.RedirectStandardOutput = true;
-
-                pro.StartInfo.RedirectStandardError = true;
-
-                pro.StartInfo.CreateNoWindow = true;
-
-                pro.Start();
-
-                // Reading stdout to the end also waits for the output to close. Success is judged
-                // only by 7-Zip's "Everything is Ok" line, checked without regard to case. The
-                // archive is deleted only in that case, so a failed extraction leaves it in place.
-                if (pro.StandardOutput.ReadToEnd().ToUpper().IndexOf("EVERYTHING IS OK") > -1)
+                using (Process pro = new Process())
                 {
-                    InitHelper.WriteLog("Decompression succeeded");
-                    File.Delete(zipFilepath);
-                }
-                else
-                {
-                    InitHelper.WriteLog("Decompression Fail");
+                    pro.StartInfo.FileName = sZipPathOnly;
+
+                    pro.StartInfo.Arguments = sParameter;
+
+                    pro.StartInfo.UseShellExecute = false;
+
+                    pro.StartInfo.RedirectStandardInput = true;
+
+                    pro.StartInfo.RedirectStandardOutput = true;
+
+                    pro.StartInfo.RedirectStandardError = true;
+
+                    pro.StartInfo.CreateNoWindow = true;
+
+                    pro.Start();
+
+                    // Reading stdout to the end also waits for the output to close. Success is judged
+                    // only by 7-Zip's "Everything is Ok" line, checked without regard to case. The
+                    // archive is deleted only in that case, so a failed extraction leaves it in place.
+                    if (pro.StandardOutput.ReadToEnd().ToUpper().IndexOf("EVERYTHING IS OK") > -1)
+                    {
+                        InitHelper.WriteLog("Decompression succeeded");
+                        File.Delete(zipFilepath);
+                    }
+                    else
+                    {
+                        InitHelper.WriteLog("Decompression Fail");
+                    }
                 }
             }
             catch (Exception ex)
@@ -746,10 +762,9 @@ namespace ScreenshotOCRCommon.Heplers
             // screenshot content.
             var res = OCRImpl.Instance().Recognition(imgpath, out resText);
             var time = DateTime.Now - startTime;
-            // TimeSpan.Seconds is only the seconds component, not the total. A 75 s call therefore
-            // reports "15", followed by "_" and the text length, which is empty when resText is
-            // null.
-            CommonAction.OnGACollect("ScreenShotOCR", "Result",time.Seconds.ToString()+"_"+resText?.Length );
+            // Whole seconds in all, so a 75 s call reports "75", followed by "_" and the text length,
+            // which is empty when resText is null.
+            CommonAction.OnGACollect("ScreenShotOCR", "Result",((int)time.TotalSeconds).ToString()+"_"+resText?.Length );
             OCRLogHelper.WriteLog("DoRecognitionOCRRes=======>" + res);
             return res;
         }

@@ -78,12 +78,10 @@
         public bool IsDownloadSuccess
         {
             get { return _isDownloadSuccess; }
-            // This raises a change for "IsDownloading", not for "IsDownloadSuccess", so a binding
-            // to IsDownloadSuccess is not told about a new value.
             set
             {
                 _isDownloadSuccess = value;
-                RaisePropertyChanged("IsDownloading");
+                RaisePropertyChanged("IsDownloadSuccess");
             }
         }
 
@@ -547,6 +545,7 @@
                     DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(currentOcrFilePath, fileName);
 
                     DownloadParamesMgr.Instance.DownloadUrl = url;
+                    _downloadOCRFlag = SelectedOCRFlag;
                     StartDownload();
 
                 }
@@ -675,6 +674,10 @@
         #region "下载"
         private static readonly object _lockObj = new object();
         private DownloadManager _downloadMgr;
+        /// <summary>
+        /// The language of the model being downloaded, which the user may change meanwhile.
+        /// </summary>
+        private string _downloadOCRFlag;
 
         /// <summary>
         /// Detaches from the previous manager before attaching to the new one, so handlers are
@@ -702,9 +705,9 @@
 
         }
         /// <summary>
-        /// On success the downloaded zip is unpacked, then recognition runs on the screenshot
-        /// image. The zip name is rebuilt from the current SelectedOCRFlag, so changing the
-        /// language mid-download points at a different file.
+        /// On success the downloaded zip, named by the flag the download was started for, is
+        /// unpacked, then recognition runs on the screenshot image once the selected language's
+        /// model is there. A failed download or unpack shows the no-connection state.
         /// </summary>
         private void OnDownloadCompletedEventHandle(object sender, DownloadCompletedEventArgs args)
         {
@@ -717,12 +720,19 @@
                         InitHelper.WriteLog("Resources downloaded successfully");
                         string currentOcrFilePath = FunctionHepler.CurrentOCRFilePath;
                         string fileName = "RecModel";
-                        string Language = SelectedOCRFlag + ".zip";
+                        string Language = _downloadOCRFlag + ".zip";
                         string zipFilepath = Path.Combine(currentOcrFilePath, fileName, Language);
                         DecompressFile(zipFilepath, Path.Combine(currentOcrFilePath, fileName));
-                        // Recognition runs even if unpacking failed, because DecompressFile only
-                        // logs failures and never throws them.
-                        FunctionHepler.MainDoRecognition(SelectedOCRFlag, FunctionHepler.ScreenShotimgPath); //识别
+                        // DecompressFile only logs a failure, so the model folder tells whether
+                        // recognition can run.
+                        if (Directory.Exists(Path.Combine(currentOcrFilePath, fileName, SelectedOCRFlag)))
+                        {
+                            FunctionHepler.MainDoRecognition(SelectedOCRFlag, FunctionHepler.ScreenShotimgPath); //识别
+                        }
+                        else
+                        {
+                            OCRState = OCRState.NoConnection;
+                        }
                     }
                     catch (Exception e)
                     {
@@ -733,6 +743,7 @@
                 else
                 {
                     IsDownloadSuccess = false;
+                    OCRState = OCRState.NoConnection;
                 }
 
 
@@ -755,13 +766,12 @@
         {
             try
             {
-                // The 7z location depends on the process's current directory, not on where the
-                // assembly lives.
-                string zipPath = Path.Combine(Directory.GetCurrentDirectory(), "7z", "7z.exe");
+                // 7z lives in the program's folder, whatever the current directory.
+                string zipPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "7z", "7z.exe");
                 string unZipDir = "x \"" + zipFilepath + "\" -o\"" + FileDir + "\" -y";
 
 
-                Process p = new Process
+                using (Process p = new Process
                 {
                     StartInfo = {
                     FileName = zipPath,
@@ -772,20 +782,22 @@
                     RedirectStandardError = true,
                     CreateNoWindow = true
                 }
-                };
-                p.Start();
-                // This reads only standard output. Standard error is redirected but never read,
-                // and the process is never waited on or disposed.
-                string output = p.StandardOutput.ReadToEnd();
-                if (output.ToUpper().IndexOf("EVERYTHING IS OK") > -1)
+                })
                 {
-                    InitHelper.WriteLog("Decompression succeeded");
-                    File.Delete(zipFilepath);
-                }
-                else
-                {
-                    InitHelper.WriteLog("Decompression Fail");
-                    InitHelper.WriteLog("Decompression Fail=======> " + zipPath + "==========" + unZipDir);
+                    p.Start();
+                    // This reads only standard output; standard error is redirected but never read.
+                    string output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    if (output.ToUpper().IndexOf("EVERYTHING IS OK") > -1)
+                    {
+                        InitHelper.WriteLog("Decompression succeeded");
+                        File.Delete(zipFilepath);
+                    }
+                    else
+                    {
+                        InitHelper.WriteLog("Decompression Fail");
+                        InitHelper.WriteLog("Decompression Fail=======> " + zipPath + "==========" + unZipDir);
+                    }
                 }
 
             }
