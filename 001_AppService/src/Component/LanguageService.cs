@@ -142,16 +142,12 @@ namespace AppService.Component
             }
             ApplyLanguage(lang.Resource, _applyAppSource);
 
-            // The item found above, by file name or culture, is stored and announced.
-            var current = lang;
-                if (current != null)
-                {
-                    SetRegisterLanguageName(current.Name);
-                // The event receives the new item and the previous _current, which is assigned
-                // only after listeners run.
-                LanguageChangedEvent?.Invoke(this, new LanguageChangedEventArgs(current, _current));
-                _current = current;
-            }
+            // The item found above, by file name or culture, is stored and announced. The event
+            // receives the new item and the previous _current, which is assigned only after
+            // listeners run.
+            SetRegisterLanguageName(lang.Name);
+            LanguageChangedEvent?.Invoke(this, new LanguageChangedEventArgs(lang, _current));
+            _current = lang;
         }
 
         public string GetString(string key)
@@ -226,25 +222,18 @@ namespace AppService.Component
             //app.xaml原来合并字典中应用第一个资源字典
             ApplyLanguage(res.FirstOrDefault(), _applyAppSource);
 
-            if (languages.Count == 0)
+            res.ForEach(p =>
             {
-                res.ForEach(p =>
-                {
-                    CheckResource(p);
+                CheckResource(p);
 
-                    languages.Add(new LanguageItemInfo()
-                    {
-                        Name = Path.GetFileNameWithoutExtension(p.Source.OriginalString),
-                        Culture = new CultureInfo(p["CultureName"].ToString()),
-                        DisplayName = p["DisplayName"].ToString(),
-                        Resource = p,
-                    });
+                languages.Add(new LanguageItemInfo()
+                {
+                    Name = Path.GetFileNameWithoutExtension(p.Source.OriginalString),
+                    Culture = new CultureInfo(p["CultureName"].ToString()),
+                    DisplayName = p["DisplayName"].ToString(),
+                    Resource = p,
                 });
-            }
-            else
-            {
-                return;
-            }
+            });
 
             // Merged only after the languages list is filled, so ChangeLanguage below can find the
             // stored or default entry.
