@@ -378,7 +378,15 @@
                 OCRResText = MainWindowVM.Instance.OCRResText;
                 OCRState = MainWindowVM.Instance.OCRState;
                 // These are static events. Every HomePageVM that is constructed adds its own
-                // handlers, and nothing shown here ever removes them.
+                // handlers, so the handlers of the one built before it are removed first.
+                var last = System.Threading.Interlocked.Exchange(ref _subscribed, this);
+                if (last != null)
+                {
+                    FunctionHepler.ChangeTranslatestate -= last.ChangeTranslateState;
+                    FunctionHepler.Translatesuccess -= last.TranslateSuccess;
+                    FunctionHepler.ChangeOCRstate -= last.ChangeOCRState;
+                    FunctionHepler.OCRsuccess -= last.OCRSuccess;
+                }
                 FunctionHepler.ChangeTranslatestate += new FunctionHepler.ChangeTranslateState(ChangeTranslateState);
 
                 FunctionHepler.Translatesuccess += new FunctionHepler.TranslateSuccess(TranslateSuccess);
@@ -673,6 +681,8 @@
         }
         #region "下载"
         private static readonly object _lockObj = new object();
+        /// <summary>The HomePageVM whose handlers are on the static events.</summary>
+        private static HomePageVM _subscribed;
         private DownloadManager _downloadMgr;
         /// <summary>
         /// The language of the model being downloaded, which the user may change meanwhile.
