@@ -378,20 +378,24 @@
                 OCRResText = MainWindowVM.Instance.OCRResText;
                 OCRState = MainWindowVM.Instance.OCRState;
                 // These are static events. Every HomePageVM that is constructed adds its own
-                // handlers, so the handlers of the one built before it are removed first.
-                var last = System.Threading.Interlocked.Exchange(ref _subscribed, this);
-                if (last != null)
+                // handlers, so the handlers of the one built before it are removed first, under
+                // the lock so that two pages loading at once cannot leave the older one's on.
+                lock (_lockObj)
                 {
-                    FunctionHepler.ChangeTranslatestate -= last.ChangeTranslateState;
-                    FunctionHepler.Translatesuccess -= last.TranslateSuccess;
-                    FunctionHepler.ChangeOCRstate -= last.ChangeOCRState;
-                    FunctionHepler.OCRsuccess -= last.OCRSuccess;
-                }
-                FunctionHepler.ChangeTranslatestate += new FunctionHepler.ChangeTranslateState(ChangeTranslateState);
+                    if (_subscribed != null)
+                    {
+                        FunctionHepler.ChangeTranslatestate -= _subscribed.ChangeTranslateState;
+                        FunctionHepler.Translatesuccess -= _subscribed.TranslateSuccess;
+                        FunctionHepler.ChangeOCRstate -= _subscribed.ChangeOCRState;
+                        FunctionHepler.OCRsuccess -= _subscribed.OCRSuccess;
+                    }
+                    _subscribed = this;
+                    FunctionHepler.ChangeTranslatestate += new FunctionHepler.ChangeTranslateState(ChangeTranslateState);
 
-                FunctionHepler.Translatesuccess += new FunctionHepler.TranslateSuccess(TranslateSuccess);
-                FunctionHepler.ChangeOCRstate += new FunctionHepler.ChangeOCRState(ChangeOCRState);
-                FunctionHepler.OCRsuccess += new FunctionHepler.OCRSuccess(OCRSuccess);
+                    FunctionHepler.Translatesuccess += new FunctionHepler.TranslateSuccess(TranslateSuccess);
+                    FunctionHepler.ChangeOCRstate += new FunctionHepler.ChangeOCRState(ChangeOCRState);
+                    FunctionHepler.OCRsuccess += new FunctionHepler.OCRSuccess(OCRSuccess);
+                }
 
                 // A missing or non-boolean "IsTranslate" setting makes this conversion throw
                 // inside the task, so the handlers above stay registered but no translation is
