@@ -99,7 +99,7 @@ namespace AppService.Component
                 }
                 catch (Exception ex)
                 {
-                    (Components.Logger as ILog)?.Error(ex);
+                    Components.Logger?.Error(ex);
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace AppService.Component
             }
             else
             {
-                (Components.Logger as ILog)?.Info($"{_languageRegistryPath} is not found.");
+                Components.Logger?.Info($"{_languageRegistryPath} is not found.");
             }
         }
 
@@ -289,13 +289,13 @@ namespace AppService.Component
                 }
                 else
                 {
-                    (Components.Logger as ILog)?.Info($"{_languageRegistryPath} is not found.");
+                    Components.Logger?.Info($"{_languageRegistryPath} is not found.");
                 }
                 return v;
             }
             catch (Exception ex)
             {
-                (Components.Logger as ILog)?.Error(ex);
+                Components.Logger?.Error(ex);
                 // On a registry error the current UI culture name is returned instead of an empty
                 // string.
                 return CultureInfo.CurrentCulture.Name;
