@@ -184,13 +184,12 @@ namespace AppService.VVM
                 // Caching the view model means a later navigation to this same view instance takes
                 // the early return above.
                 _currentView.ViewModel = vm;
-                var newViewModel = vm as IViewModel;
-                newViewModel.OnActivate();
+                vm.OnActivate();
 
                 // Replaces any earlier handler, and OnViewLoaded runs on every Loaded event.
                 _currentView.ViewLoadEvent = (sender, e) =>
                 {
-                    newViewModel.OnViewLoaded(view);
+                    vm.OnViewLoaded(view);
                 };
             }
         }
