@@ -21,21 +21,19 @@ namespace AppService.Core
         /// </summary>
         public static ConstructorInfo GetConstructorInfo(Type serviceType)
         {
-            Type type = serviceType;
-            type = serviceType;
-            ConstructorInfo[] constructors = type.GetConstructors();
+            ConstructorInfo[] constructors = serviceType.GetConstructors();
             if (constructors.Length > 1)
             {
                 if (constructors.Length > 2)
                 {
-                    return GetPreferredConstructorInfo(constructors, type);
+                    return GetPreferredConstructorInfo(constructors, serviceType);
                 }
 
                 // With two constructors and neither named ".cctor", the choice is left to the
                 // attribute.
                 if (constructors.FirstOrDefault((ConstructorInfo i) => i.Name == ".cctor") == null)
                 {
-                    return GetPreferredConstructorInfo(constructors, type);
+                    return GetPreferredConstructorInfo(constructors, serviceType);
                 }
 
                 ConstructorInfo result = constructors.FirstOrDefault((ConstructorInfo i) => i.Name != ".cctor");
@@ -43,7 +41,7 @@ namespace AppService.Core
                 if (result == null || !result.IsPublic)
                 {
                     throw new ActivationException(
-                        $"Cannot register: No public constructor found in {type.Name}.");
+                        $"Cannot register: No public constructor found in {serviceType.Name}.");
                 }
 
                 return result;
@@ -52,7 +50,7 @@ namespace AppService.Core
             if (constructors.Length == 0 || (constructors.Length == 1 && !constructors[0].IsPublic))
             {
                 throw new ActivationException(
-                    $"Cannot register: No public constructor found in {type.Name}.");
+                    $"Cannot register: No public constructor found in {serviceType.Name}.");
             }
 
             return constructors[0];
