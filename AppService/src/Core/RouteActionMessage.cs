@@ -75,9 +75,8 @@ namespace AppService.Core
 
         protected override void Invoke(object eventArgs)
         {
-            MethodInfo m =null;
             object instance = null;
-            m= FindMethod(AssociatedObject, out instance);
+            MethodInfo m = FindMethod(AssociatedObject, out instance);
             if (m != null)
             {
                 // The event args are never passed. Arguments come from Parameters by position, so
@@ -93,9 +92,7 @@ namespace AppService.Core
                     object[] objs = new object[ps.Length];
                     for (int i = 0; i < ps.Length; i++)
                     {
-                        var tp = ps[i].ParameterType;
-                        var v = base.Parameters[i].Value;
-                        objs[i] = CoerceValue(tp, v);
+                        objs[i] = CoerceValue(ps[i].ParameterType, base.Parameters[i].Value);
                     }
                     m.Invoke(instance, objs);
                 }
