@@ -1,3 +1,4 @@
+using CommonRegister.Enums;
 using CommonRegister.Helpers;
 using CommonRegister.Models.HttpJsons;
 using System;
@@ -117,7 +118,7 @@ namespace CommonRegister.HelpersInternal
                 string responsestr = actRequest?.Invoke(url, poststr, headers);
                 LogHelper.WriteLog("Response info:" + responsestr);
                 if (string.IsNullOrWhiteSpace(responsestr))
-                    return 200006;
+                    return (int)EnumResultType.NetworkError;
                 int status;
                 T data = GetData<T>(responsestr, out status);
                 int result = ConvertHelper.ConvertHttpCode(status);
@@ -128,7 +129,7 @@ namespace CommonRegister.HelpersInternal
             catch (Exception ex)
             {
                 LogHelper.WriteExceptionLog("HttpClientHelper.Request", ex);
-                return 200003;
+                return (int)EnumResultType.UnkownException;
             }
         }
         public static T GetData<T>(string responsestr, out int status)

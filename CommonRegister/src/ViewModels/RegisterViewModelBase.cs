@@ -104,7 +104,7 @@ namespace CommonRegister.ViewModels
             VMActionProcessStartedWithArg?.Invoke(obj,vmArg, ViewData);
             if (vmArg.ReturnObj == false)
             {
-                return 200005;
+                return (int)EnumResultType.Canceled;
             }
             return 0;
         }
@@ -152,7 +152,7 @@ namespace CommonRegister.ViewModels
         {
             if (ViewData.IsStopping)
             {
-                ViewData.ResultValue = 200001;
+                ViewData.ResultValue = (int)EnumResultType.Stopped;
             }
             return ViewData.ResultValue != 0;
         }
@@ -177,7 +177,7 @@ namespace CommonRegister.ViewModels
             catch (Exception ex)
             {
                 LogHelper.WriteErrorLog($"RunAction {oper} Exception:{ex.Message},type={this.GetType()}");
-                iret = 200003;
+                iret = (int)EnumResultType.UnkownException;
             }
             OnVMProcessComplete(oper, iret);
             return iret;
@@ -224,14 +224,14 @@ namespace CommonRegister.ViewModels
                 catch (Exception ex)
                 {
                     LogHelper.WriteErrorLog("RunAction " + func.Method.Name + " Exception:" + ex.Message + ",type=" + this.GetType().Name);
-                    runRet = 200003;
+                    runRet = (int)EnumResultType.UnkownException;
                 }
                 // A stop requested during the run overrides whatever func returned with 200001,
                 // then the stop flag is cleared for the next run.
                 ViewData.IsRunning = false;
                 if (ViewData.IsStopping)
                 {
-                    runRet = 200001;
+                    runRet = (int)EnumResultType.Stopped;
                 }
                 ViewData.IsStopping = false;
                 ViewData.ResultValue = runRet;
@@ -391,7 +391,7 @@ namespace CommonRegister.ViewModels
                 // handed to httpResponseHandler only through HttpClientHelper.
                 if (string.IsNullOrWhiteSpace(token))
                 {
-                    return 200002;
+                    return (int)EnumResultType.NoToken;
                 }
                 System.Collections.Generic.Dictionary<string, string> headParam = new System.Collections.Generic.Dictionary<string, string>();
                 headParam.Add("Accept", "application/json");
@@ -401,7 +401,7 @@ namespace CommonRegister.ViewModels
             catch (Exception ex)
             {
                 LogHelper.WriteExceptionLog("GetInfo Exception", ex);
-                return 200003;
+                return (int)EnumResultType.UnkownException;
             }
         }
 
