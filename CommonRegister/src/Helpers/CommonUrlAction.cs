@@ -93,14 +93,14 @@ namespace CommonRegister.Helpers
         /// <summary>
         /// 统一的异常处理catch函数
         /// </summary>
-        /// <param name="p"></param>
-        private static void TryInvoke(Action p)
+        /// <param name="action"></param>
+        private static void TryInvoke(Action action)
         {
             // Every event is raised through this wrapper, so an exception thrown by a host handler
             // is logged and never reaches the registration flow that raised it.
             try
             {
-                p();
+                action();
 
             }
             catch (Exception e)
@@ -108,7 +108,7 @@ namespace CommonRegister.Helpers
                 // Method.Name is the name of the wrapping lambda, not of the host handler.
                 // Repeated failures with the same message are throttled to one log entry per
                 // minute by LogHelper.
-                string name = p.Method.Name;
+                string name = action.Method.Name;
                 LogHelper.WriteExceptionLog("TryInvoke " + name + " Exception.", e);
             }
         }
@@ -121,8 +121,8 @@ namespace CommonRegister.Helpers
         /// <summary>
         /// 官方购买产品的相关事件
         /// </summary>
-        /// <param name="isOpenBrowser"></param>
-        internal static void OnOfficalBuyProduct(EnumBuyType isOpenBrowser)
+        /// <param name="buyType"></param>
+        internal static void OnOfficalBuyProduct(EnumBuyType buyType)
         {
             // The null check is inside the wrapper, so raising an event that has no subscribers
             // does nothing.
@@ -130,7 +130,7 @@ namespace CommonRegister.Helpers
             {
                 if (BuyProductAction != null)
                 {
-                    BuyProductAction(isOpenBrowser);
+                    BuyProductAction(buyType);
                 }
             });
         }
@@ -249,15 +249,15 @@ namespace CommonRegister.Helpers
         /// <summary>
         /// 注册状态改变
         /// </summary>
-        /// <param name="r"></param>
-        /// <param name="rim"></param>
-        internal static void OnRegisterStateChanged(RegisterResult r, RegisterInfoModel rim = null)
+        /// <param name="result"></param>
+        /// <param name="registerInfo"></param>
+        internal static void OnRegisterStateChanged(RegisterResult result, RegisterInfoModel registerInfo = null)
         {
             TryInvoke(() =>
             {
                 if (RegisterStateChangedAction != null)
                 {
-                    RegisterStateChangedAction(r, rim);
+                    RegisterStateChangedAction(result, registerInfo);
                 }
             });
         }

@@ -177,12 +177,12 @@ namespace CommonRegister.ViewModels
                 // culture that shares the Windows language code of zh-Hans or zh-TW also gets the
                 // wider value.
                 var zhHans = new CultureInfo("zh-Hans");
-                var zhHk = new CultureInfo("zh-TW");
+                var zhTw = new CultureInfo("zh-TW");
                 if (zhHans.ThreeLetterWindowsLanguageName==current.ThreeLetterWindowsLanguageName)
                 {
                     width = 300;
                 }
-                else if (zhHk.ThreeLetterWindowsLanguageName == current.ThreeLetterWindowsLanguageName)
+                else if (zhTw.ThreeLetterWindowsLanguageName == current.ThreeLetterWindowsLanguageName)
                 {
                     width = 300;
                 }

@@ -60,10 +60,10 @@ namespace CommonRegister.ViewModels
             // logged and ViewData stays null, so later calls that touch ViewData will throw.
             try
             {
-                var temp = Activator.CreateInstance<T>();
-                if (temp != null)
+                var viewData = Activator.CreateInstance<T>();
+                if (viewData != null)
                 {
-                    SetViewData(temp);
+                    SetViewData(viewData);
                 }
             }
             catch (Exception ex)
@@ -96,12 +96,12 @@ namespace CommonRegister.ViewModels
         /// Returns 0 to go ahead, or 200005 when a started-handler vetoed the operation.
         /// CurrentOperate is set before the hook runs, so the handler sees the new operation.
         /// </summary>
-        protected int OnVMProcessStarted(EnumCommonRegisterOperateType obj, object arg=null)
+        protected int OnVMProcessStarted(EnumCommonRegisterOperateType operateType, object arg=null)
         {
-            ViewData.CurrentOperate = obj;
+            ViewData.CurrentOperate = operateType;
             VMArg<object, bool> vmArg = new VMArg<object, bool>(arg) { ReturnObj = true };
-            LogHelper.WriteLog($"ViewModel Process Started: operate={obj},type={this.GetType()}");
-            VMActionProcessStartedWithArg?.Invoke(obj,vmArg, ViewData);
+            LogHelper.WriteLog($"ViewModel Process Started: operate={operateType},type={this.GetType()}");
+            VMActionProcessStartedWithArg?.Invoke(operateType,vmArg, ViewData);
             if (vmArg.ReturnObj == false)
             {
                 return (int)EnumResultType.Canceled;
@@ -113,20 +113,20 @@ namespace CommonRegister.ViewModels
         /// Progress is dropped unless a SingleThreadRun is in progress, because only that sets
         /// IsRunning; progress from MultiThreadRun alone is never forwarded.
         /// </summary>
-        protected void OnVMProgressUpdated(EnumCommonRegisterOperateType obj, RunInfo arg)
+        protected void OnVMProgressUpdated(EnumCommonRegisterOperateType operateType, RunInfo arg)
         {
             if (!ViewData.IsRunning)
             {
                 return;
             }
-            VMActionProgressUpdated?.Invoke(obj, arg, ViewData);
+            VMActionProgressUpdated?.Invoke(operateType, arg, ViewData);
         }
 
-        protected void OnVMProcessComplete(EnumCommonRegisterOperateType obj, int res)
+        protected void OnVMProcessComplete(EnumCommonRegisterOperateType operateType, int res)
         {
             ViewData.ResultValue = res;
-            LogHelper.WriteLog($"ViewModel Process Completed: operate={obj},Result Code={res},Result Type={ViewData.ResultType},Class type={this.GetType()}");
-            VMActionProcessEnded?.Invoke(obj, ViewData);
+            LogHelper.WriteLog($"ViewModel Process Completed: operate={operateType},Result Code={res},Result Type={ViewData.ResultType},Class type={this.GetType()}");
+            VMActionProcessEnded?.Invoke(operateType, ViewData);
         }
 
         /// <summary>
