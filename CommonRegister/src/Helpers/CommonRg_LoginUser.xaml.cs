@@ -93,7 +93,7 @@ namespace CommonRegister.Helpers
         /// <summary>
         /// Runs on every size change, so the circular clip follows the new size.
         /// </summary>
-        private void Grid_Loaded(object sender, SizeChangedEventArgs e)
+        private void Grid_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             ViewHelper.ClipCircle(sender as FrameworkElement);
         }
