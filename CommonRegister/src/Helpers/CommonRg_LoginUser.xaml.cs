@@ -31,7 +31,7 @@ namespace CommonRegister.Helpers
             }
             else
             {
-                _helper = new CtlLoginUserHelper2();
+                _helper = new CtlLoginUserDomesticHelper();
             }
             vm = _helper.ViewModel;
         }

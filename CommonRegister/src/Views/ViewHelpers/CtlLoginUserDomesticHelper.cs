@@ -6,7 +6,7 @@ namespace CommonRegister.Views.ViewHelpers
     /// <summary>
     /// What the log-on header control drives for the e-mail and password account (Domestic).
     /// </summary>
-    internal class CtlLoginUserHelper2 : CtlLoginUserHelper
+    internal class CtlLoginUserDomesticHelper : CtlLoginUserHelper
     {
         public override ILogonViewModel ViewModel
         {
