@@ -42,8 +42,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 {
                     return result;
                 }
-                var routerKey = EnumCommonRegisterOperateType.ChangePassword;
-                result = SyncRunWithEvents(routerKey, () =>
+                result = SyncRunWithEvents(EnumCommonRegisterOperateType.ChangePassword, () =>
                 {
                     return this.ChangPassword(code, password);
                 });

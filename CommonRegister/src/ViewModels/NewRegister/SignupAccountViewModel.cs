@@ -63,10 +63,9 @@ internal class SignupAccountViewModel : RegisterViewModelBase<AccountSysSignupVi
             requestData.password = password;
             requestData.password_confirmation = password;
             requestData.pid = Helpers.ResourceDictionaryHelper.ProductInfo.ProductID.ToString();
-            var result = HttpClientHelper.Post<SignupAccountReponseDataJson>(SignupAccountRequestJson.Site, requestData, (data) =>
+            return HttpClientHelper.Post<SignupAccountReponseDataJson>(SignupAccountRequestJson.Site, requestData, (data) =>
             {
             });
-            return result;
         }
         /// <summary>
         /// Checks the e-mail and the password, then the code, then signs up; each step stops the
