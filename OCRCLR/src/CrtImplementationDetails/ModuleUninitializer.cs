@@ -6,7 +6,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Security;
 using System.Threading;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Stack of handlers run at domain unload or process exit; being a stack, the most recently

@@ -1,6 +1,6 @@
 using System;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// The protected serialization constructor lets this exception be carried across application
