@@ -8,8 +8,8 @@ namespace OCRCLR
         /// </summary>
         public static bool CheckAvx()
         {
-            bool bOSSupport = Module1.CheckAVXSupport();
-            bool bCPUSupport = Module1.CheckSupportByISA();
+            bool bOSSupport = NativeFunctions.CheckAVXSupport();
+            bool bCPUSupport = NativeFunctions.CheckSupportByISA();
 
             if (bOSSupport && bCPUSupport)
             {

@@ -14,12 +14,12 @@ namespace std
 		[SpecialName]
 		public static unsafe void Copy(exception_ptr* A_0, exception_ptr* A_1)
 		{
-			Module1.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
+			NativeFunctions.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
 		}
 		[SpecialName]
 		public static unsafe void Destroy(exception_ptr* A_0)
 		{
-			Module1.__ExceptionPtrDestroy((void*)A_0);
+			NativeFunctions.__ExceptionPtrDestroy((void*)A_0);
 		}
 	}
 }

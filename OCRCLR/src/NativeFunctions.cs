@@ -4,7 +4,7 @@ using System.Runtime.Intrinsics.X86;
 /// <summary>
 /// The module's native functions.
 /// </summary>
-internal static unsafe class Module1
+internal static unsafe class NativeFunctions
 {
     /// <summary>
     /// True when AVX can be used, which needs the operating system to save the AVX registers.
