@@ -12,14 +12,14 @@ namespace std
 	{
 		private long _Ptr;
 		[SpecialName]
-		public static unsafe void Copy(exception_ptr* A_0, exception_ptr* A_1)
+		public static unsafe void Copy(exception_ptr* dest, exception_ptr* src)
 		{
-			NativeFunctions.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
+			NativeFunctions.__ExceptionPtrCopy(dest, src);
 		}
 		[SpecialName]
-		public static unsafe void Destroy(exception_ptr* A_0)
+		public static unsafe void Destroy(exception_ptr* ptr)
 		{
-			NativeFunctions.__ExceptionPtrDestroy((void*)A_0);
+			NativeFunctions.__ExceptionPtrDestroy(ptr);
 		}
 	}
 }
