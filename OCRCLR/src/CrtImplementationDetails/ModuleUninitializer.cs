@@ -18,22 +18,22 @@ namespace CrtImplementationDetails
 		[SecuritySafeCritical]
 		internal void AddHandler(EventHandler handler)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			// The constrained region and PrepareDelegate get the handler compiled in advance, so
 			// running it at unload is less likely to fail for lack of resources.
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				// The ref flag records whether the lock was actually taken, so the finally block
+				// The ref lockTaken records whether the lock was actually taken, so the finally block
 				// releases it only in that case.
-				Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				RuntimeHelpers.PrepareDelegate(handler);
 				this.Push(handler);
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
@@ -57,12 +57,12 @@ namespace CrtImplementationDetails
 		[SecurityCritical]
 		private void SingletonDomainUnload(object source, EventArgs arguments)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				// Handlers run while the lock is held, so a handler that calls AddHandler on
 				// another thread would wait until all of them finish.
 				System.Collections.IEnumerator enumerator = this.GetEnumerator();
@@ -84,7 +84,7 @@ namespace CrtImplementationDetails
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
