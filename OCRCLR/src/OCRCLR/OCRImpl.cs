@@ -87,17 +87,17 @@ namespace OCRCLR
                     // Falls back first to the parent culture, then to the neutral culture built
                     // from the two-letter language name, so a specific culture can match a neutral
                     // entry.
-                    CultureInfo temp = info.Parent;
-                    if (m_languageDic.ContainsKey(temp))
+                    CultureInfo parent = info.Parent;
+                    if (m_languageDic.ContainsKey(parent))
                     {
-                        rtn = this.m_languageDic[temp];
+                        rtn = this.m_languageDic[parent];
                     }
                     else
                     {
-                        CultureInfo cTemp = new CultureInfo(info.TwoLetterISOLanguageName);
-                        if (m_languageDic.ContainsKey(cTemp))
+                        CultureInfo neutral = new CultureInfo(info.TwoLetterISOLanguageName);
+                        if (m_languageDic.ContainsKey(neutral))
                         {
-                            rtn = m_languageDic[cTemp];
+                            rtn = m_languageDic[neutral];
                         }
                     }
                 }
@@ -118,11 +118,11 @@ namespace OCRCLR
         /// A duplicate culture or an unknown culture name throws inside Add or the CultureInfo
         /// constructor; the error is only reported through OCRLogEvent and the entry is skipped.
         /// </summary>
-        protected void AddCultureToDic(string flag, int dicen)
+        protected void AddCultureToDic(string flag, int languageCode)
         {
             try
             {
-                m_languageDic.Add(new CultureInfo(flag), dicen);
+                m_languageDic.Add(new CultureInfo(flag), languageCode);
             }
             catch (System.Exception e)
             {
