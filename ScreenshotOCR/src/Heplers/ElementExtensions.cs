@@ -35,18 +35,18 @@ namespace ScreenshotOCR.Heplers
             queue.Enqueue(obj);
             while (queue.Count > 0)
             {
-                object obj2 = queue.Dequeue();
+                object current = queue.Dequeue();
                 // Visual children are always DependencyObjects, so this check only filters the
                 // root.
-                if (obj2 is DependencyObject)
+                if (current is DependencyObject)
                 {
-                    if (obj2 is T)
+                    if (current is T)
                     {
-                        list.Add(obj2 as T);
+                        list.Add(current as T);
                     }
-                    for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj2 as DependencyObject); i++)
+                    for (int i = 0; i < VisualTreeHelper.GetChildrenCount(current as DependencyObject); i++)
                     {
-                        queue.Enqueue(VisualTreeHelper.GetChild(obj2 as DependencyObject, i));
+                        queue.Enqueue(VisualTreeHelper.GetChild(current as DependencyObject, i));
                     }
                 }
             }
@@ -59,27 +59,27 @@ namespace ScreenshotOCR.Heplers
         /// </summary>
         public static T FindVisualTree<T>(this object obj, string name) where T: FrameworkElement
         {
-            T local = default(T);
+            T found = default(T);
             Queue<object> queue = new Queue<object>();
             queue.Enqueue(obj);
             while (queue.Count > 0)
             {
-                object obj2 = queue.Dequeue();
-                if (obj2 is DependencyObject)
+                object current = queue.Dequeue();
+                if (current is DependencyObject)
                 {
-                    if ((obj2 is T) && (((obj2 as T).Name == name)))
+                    if ((current is T) && (((current as T).Name == name)))
                     {
-                        local = obj2 as T;
+                        found = current as T;
                         // Searching stops at the first match, and the queued remainder is dropped.
                         break;
                     }
-                    for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj2 as DependencyObject); i++)
+                    for (int i = 0; i < VisualTreeHelper.GetChildrenCount(current as DependencyObject); i++)
                     {
-                        queue.Enqueue(VisualTreeHelper.GetChild(obj2 as DependencyObject, i));
+                        queue.Enqueue(VisualTreeHelper.GetChild(current as DependencyObject, i));
                     }
                 }
             }
-            return local;
+            return found;
         }
 
         /// <summary>
@@ -111,17 +111,17 @@ namespace ScreenshotOCR.Heplers
             queue.Enqueue(obj);
             while (queue.Count > 0)
             {
-                object obj2 = queue.Dequeue();
+                object current = queue.Dequeue();
                 // Non-DependencyObject children are neither matched nor expanded.
-                if (obj2 is DependencyObject)
+                if (current is DependencyObject)
                 {
-                    if (obj2 is T)
+                    if (current is T)
                     {
-                        list.Add(obj2 as T);
+                        list.Add(current as T);
                     }
-                    foreach (object obj3 in LogicalTreeHelper.GetChildren(obj2 as DependencyObject))
+                    foreach (object child in LogicalTreeHelper.GetChildren(current as DependencyObject))
                     {
-                        queue.Enqueue(obj3);
+                        queue.Enqueue(child);
                     }
                 }
             }
@@ -134,26 +134,26 @@ namespace ScreenshotOCR.Heplers
         /// </summary>
         public static T FindLogicalTree<T>(this object obj, string name) where T: FrameworkElement
         {
-            T local = default(T);
+            T found = default(T);
             Queue<object> queue = new Queue<object>();
             queue.Enqueue(obj);
             while (queue.Count > 0)
             {
-                object obj2 = queue.Dequeue();
-                if (obj2 is DependencyObject)
+                object current = queue.Dequeue();
+                if (current is DependencyObject)
                 {
-                    if ((obj2 is T) && (((obj2 as T).Name == name)))
+                    if ((current is T) && (((current as T).Name == name)))
                     {
-                        local = obj2 as T;
+                        found = current as T;
                         break;
                     }
-                    foreach (object obj3 in LogicalTreeHelper.GetChildren(obj2 as DependencyObject))
+                    foreach (object child in LogicalTreeHelper.GetChildren(current as DependencyObject))
                     {
-                        queue.Enqueue(obj3);
+                        queue.Enqueue(child);
                     }
                 }
             }
-            return local;
+            return found;
         }
     }
 }
