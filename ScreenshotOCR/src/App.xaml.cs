@@ -241,13 +241,13 @@ namespace ScreenshotOCR
             FunctionHepler.OCRTimes += FunctionHepler_OCRTimes;
             CommonAction.LogonAction += CommonAction_LogonAction;
             CommonAction.RegisterAction += CommonAction_RegisterAction;
-            CommonRegister.Helpers.CommonUrlAction.GACollectAction = (vla1, val2, val3) =>
+            CommonRegister.Helpers.CommonUrlAction.GACollectAction = (category, action, label) =>
             {
-                GAHelper.AsynSendGAReport(vla1, val2, val3);
+                GAHelper.AsynSendGAReport(category, action, label);
             };
-            CommonAction.GACollectAction = (vla1, val2, val3) =>
+            CommonAction.GACollectAction = (category, action, label) =>
             {
-                GAHelper.AsynSendGAReport(vla1, val2, val3);
+                GAHelper.AsynSendGAReport(category, action, label);
             };
             CommomData.initData(Components.LanSer.CurrentInfo.Name);
             UpdateConfiguration();
@@ -948,8 +948,7 @@ namespace ScreenshotOCR
                 }
                 catch (Exception ex)
                 {
-                    Logger lg = new Logger();
-                    lg.Error(ex.Message + ex);
+                    new Logger().Error(ex.Message + ex);
                 }
             });
         }
@@ -975,8 +974,7 @@ namespace ScreenshotOCR
             }
             catch (Exception ex)
             {
-                Logger lg = new Logger();
-                lg.Error("DeletFirstImageFail======>" + ex.Message + ex);
+                new Logger().Error("DeletFirstImageFail======>" + ex.Message + ex);
             }
             
         }
@@ -1319,11 +1317,11 @@ namespace ScreenshotOCR
         {
             Logger.Info($"Listener_Triggered=====ListenerTriggeredStart");
             //确定快捷键的组合源
-            KeyChordEventSource listener2 = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCode));
-            listener2.Triggered += (x, y) => Listener_Triggered(GlobalVariable.Keyboard, x, y);
-            listener2.Reset_On_Parent_EnabledChanged = false;
-            listener2.Enabled = true;
-            GlobalVariable.Listener.Add(keys, listener2);
+            KeyChordEventSource listener = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCode));
+            listener.Triggered += (x, y) => Listener_Triggered(GlobalVariable.Keyboard, x, y);
+            listener.Reset_On_Parent_EnabledChanged = false;
+            listener.Enabled = true;
+            GlobalVariable.Listener.Add(keys, listener);
             Logger.Info($"Listener_Triggered=====ListenerTriggeredEnd");
         }
         public void BatchListenerTriggered(KeyCode[] keyCode, string keys)
@@ -1331,11 +1329,11 @@ namespace ScreenshotOCR
             Logger.Info($"Listener_Triggered=====ListenerTriggeredStart");
 
             //确定快捷键的组合源
-            KeyChordEventSource listener2 = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCode));
-            listener2.Triggered += (x, y) => BatchListener_Triggered(GlobalVariable.Keyboard, x, y);
-            listener2.Reset_On_Parent_EnabledChanged = false;
-            listener2.Enabled = true;
-            GlobalVariable.BatchListener.Add(keys, listener2);
+            KeyChordEventSource listener = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCode));
+            listener.Triggered += (x, y) => BatchListener_Triggered(GlobalVariable.Keyboard, x, y);
+            listener.Reset_On_Parent_EnabledChanged = false;
+            listener.Enabled = true;
+            GlobalVariable.BatchListener.Add(keys, listener);
             Logger.Info($"Listener_Triggered=====ListenerTriggeredEnd");
         }
         public void ImportImageListenerTriggered(KeyCode[] keyCode, string keys)
@@ -1343,11 +1341,11 @@ namespace ScreenshotOCR
             Logger.Info($"Listener_Triggered=====ListenerTriggeredStart");
 
             //确定快捷键的组合源
-            KeyChordEventSource listener2 = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCode));
-            listener2.Triggered += (x, y) => ImportImageListener_Triggered(GlobalVariable.Keyboard, x, y);
-            listener2.Reset_On_Parent_EnabledChanged = false;
-            listener2.Enabled = true;
-            GlobalVariable.ImportImageListener.Add(keys, listener2);
+            KeyChordEventSource listener = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCode));
+            listener.Triggered += (x, y) => ImportImageListener_Triggered(GlobalVariable.Keyboard, x, y);
+            listener.Reset_On_Parent_EnabledChanged = false;
+            listener.Enabled = true;
+            GlobalVariable.ImportImageListener.Add(keys, listener);
             Logger.Info($"Listener_Triggered=====ListenerTriggeredEnd");
         }
         /// <summary>
