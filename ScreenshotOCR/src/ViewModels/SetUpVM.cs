@@ -1038,15 +1038,15 @@ namespace ScreenshotOCR.ViewModels
             ComboBoxTranslateList = CommomData.TrList;
             this.CurrentLanguage = ConfigurationInfo.Instance.CurrentLanguage;
             this.SelectedTrFlag = ScreenshotOCRCommon.Heplers.JsonHepler.GetJsonValue().FirstOrDefault(q => q.Key == "TranslateSelectlanguage").Value.ToString();
-            string str1 = null;
-            CommomData.TrList.TryGetValue(SelectedTrFlag, out str1);
-            this.TrSelectlanguageValue = str1;
+            string trValue = null;
+            CommomData.TrList.TryGetValue(SelectedTrFlag, out trValue);
+            this.TrSelectlanguageValue = trValue;
             JsonHepler.ChangeJson("TrSelectlanguageValue", this.TrSelectlanguageValue);
             this.SelectedOCRFlag = ScreenshotOCRCommon.Heplers.JsonHepler.GetJsonValue().FirstOrDefault(q => q.Key == "OCRSelectlanguage").Value.ToString();
-            string str2 = null;
-            // A key missing from the list leaves str2 null, and that null is saved.
-            ComboBoxOCRList.TryGetValue(SelectedOCRFlag, out str2);
-            this.OCRSelectlanguageValue = str2;
+            string ocrValue = null;
+            // A key missing from the list leaves ocrValue null, and that null is saved.
+            ComboBoxOCRList.TryGetValue(SelectedOCRFlag, out ocrValue);
+            this.OCRSelectlanguageValue = ocrValue;
             JsonHepler.ChangeJson("OCRSelectlanguageValue", this.OCRSelectlanguageValue);
         }
 
@@ -1061,19 +1061,19 @@ namespace ScreenshotOCR.ViewModels
                 GAHelper.AsynSendGAReport("Setting", "DetectIcon", "");
                 // May be null if no open window has this view model as its DataContext; it is
                 // passed on as is.
-                var currentWindow = ((System.Windows.Window)(System.Windows.Application.Current.Windows.Cast<Window>().ToList().FirstOrDefault(win => win.DataContext == this)));
+                var currentWindow = System.Windows.Application.Current.Windows.Cast<Window>().ToList().FirstOrDefault(win => win.DataContext == this);
                 if (string.IsNullOrEmpty(hotkey))
                     return false;
                 //快捷键系统占用检查
-                string[] hkSth = hotkey.Split('+');
-                if (hkSth.Length == 1)
+                string[] hotkeyParts = hotkey.Split('+');
+                if (hotkeyParts.Length == 1)
                 {
                     // A lone part that is itself in SystemKeys is not tested and counts as free.
-                    if(DictionaryHepler.SystemKeys.ContainsKey(hkSth[0]))
+                    if(DictionaryHepler.SystemKeys.ContainsKey(hotkeyParts[0]))
                         return false;
                     else
                     {
-                        System.Windows.Input.Key key = DictionaryHepler.StrToKeyEnum(hkSth[0]);
+                        System.Windows.Input.Key key = DictionaryHepler.StrToKeyEnum(hotkeyParts[0]);
                         // A false result from CheckHotkeys for the bare key counts as a conflict.
                         if (HotKeyHepler.CheckHotkeys(currentWindow, ScreenshotOCRCommon.Enum.HotkeyModifiers.None, key, 200))
                             return false;
@@ -1082,16 +1082,16 @@ namespace ScreenshotOCR.ViewModels
                     }
                     
                 }
-                else if (hkSth.Length == 2)
+                else if (hotkeyParts.Length == 2)
                 {
-                    var isFirstSys = DictionaryHepler.SystemKeys.ContainsKey(hkSth[0]);
-                    var isSecondSys = DictionaryHepler.SystemKeys.ContainsKey(hkSth[1]);
+                    var isFirstSys = DictionaryHepler.SystemKeys.ContainsKey(hotkeyParts[0]);
+                    var isSecondSys = DictionaryHepler.SystemKeys.ContainsKey(hotkeyParts[1]);
                     // Only modifier-then-key is tested. Two modifiers, two plain keys, or a key
                     // before a modifier return false without a check.
                     if (isFirstSys && !isSecondSys)
                     {
-                        var modifiers = DictionaryHepler.StrToModifiersEnum(hkSth[0]);
-                        var key = DictionaryHepler.StrToKeyEnum(hkSth[1]);
+                        var modifiers = DictionaryHepler.StrToModifiersEnum(hotkeyParts[0]);
+                        var key = DictionaryHepler.StrToKeyEnum(hotkeyParts[1]);
                         if (HotKeyHepler.CheckHotkeys(currentWindow, modifiers, key, 200))
                         {
                             return false;
@@ -1102,19 +1102,19 @@ namespace ScreenshotOCR.ViewModels
                     else
                         return false;
                 }
-                else if (hkSth.Length == 3)
+                else if (hotkeyParts.Length == 3)
                 {
-                    var isFirstSysm = DictionaryHepler.SystemKeys.ContainsKey(hkSth[0]);
-                    var isFirstSys = DictionaryHepler.SystemKeys.ContainsKey(hkSth[1]);
-                    var isSecondSys = DictionaryHepler.SystemKeys.ContainsKey(hkSth[2]);
-                    if (isFirstSysm && isFirstSys && !isSecondSys)
+                    var isFirstSys = DictionaryHepler.SystemKeys.ContainsKey(hotkeyParts[0]);
+                    var isSecondSys = DictionaryHepler.SystemKeys.ContainsKey(hotkeyParts[1]);
+                    var isThirdSys = DictionaryHepler.SystemKeys.ContainsKey(hotkeyParts[2]);
+                    if (isFirstSys && isSecondSys && !isThirdSys)
                     {
-                        var modifiers = DictionaryHepler.StrToModifiersEnum(hkSth[0]);
-                        var modifiers1 = DictionaryHepler.StrToModifiersEnum(hkSth[1]);
-                        var key = DictionaryHepler.StrToKeyEnum(hkSth[2]);
+                        var modifiers = DictionaryHepler.StrToModifiersEnum(hotkeyParts[0]);
+                        var secondModifiers = DictionaryHepler.StrToModifiersEnum(hotkeyParts[1]);
+                        var key = DictionaryHepler.StrToKeyEnum(hotkeyParts[2]);
                         // Both modifier flags are OR-ed into one value, so a combination like
                         // modifier+modifier+key is tested as a single registration.
-                        if (HotKeyHepler.CheckHotkeys(currentWindow, modifiers | modifiers1, key, 200))
+                        if (HotKeyHepler.CheckHotkeys(currentWindow, modifiers | secondModifiers, key, 200))
                         {
                             return false;
                         }
