@@ -45,7 +45,7 @@ namespace ScreenshotOCR.Heplers
             }
             if (keyCode >= KeyCode.D0 && keyCode <= KeyCode.D9)
             {
-                return ((int)(keyCode - KeyCode.D0)).ToString();
+                return (keyCode - KeyCode.D0).ToString();
             }
             return keyCode.ToString();
         }
