@@ -459,7 +459,7 @@
         /// Handles the user choosing a translation language. The key passed in is the language
         /// flag. The choice is saved before the network check, so it persists even when offline.
         /// </summary>
-        private void TranslatItemClickChanged(object obj)
+        private void TranslatItemClickChanged(object flag)
         {
             try
             {
@@ -467,12 +467,12 @@
                 string sValue = null;
                 // If the flag is not in the list, sValue stays null, and null is stored as the
                 // saved value.
-                ComboBoxTranslateList.TryGetValue(obj.ToString(), out sValue);
+                ComboBoxTranslateList.TryGetValue(flag.ToString(), out sValue);
                 SelectedTrValue = sValue;
-                SelectedTrFlag = obj.ToString();
+                SelectedTrFlag = flag.ToString();
                 CommonAction.OnGACollect("Translate", "ChangeLanguage", SelectedTrFlag);
 
-                JsonHepler.ChangeJson("TranslateSelectlanguage", obj.ToString());
+                JsonHepler.ChangeJson("TranslateSelectlanguage", flag.ToString());
 
                 JsonHepler.ChangeJson("TrSelectlanguageValue", sValue);
                 //判断当前网络是否与互连网连接
@@ -488,7 +488,7 @@
                 Task.Factory.StartNew(() =>
                 {
                     CommonAction.OnGACollect("Main", "Translate", "");
-                    FunctionHepler.MainDoTranslate(obj.ToString(), OCRResText);
+                    FunctionHepler.MainDoTranslate(flag.ToString(), OCRResText);
 
                 });
 
@@ -506,7 +506,7 @@
         /// exists, recognition runs again. Otherwise the zipped model is downloaded first, and the
         /// completion handler unpacks it and runs recognition.
         /// </summary>
-        private void OCRSelectItemClickChanged(object obj)
+        private void OCRSelectItemClickChanged(object flag)
         {
             Task.Factory.StartNew(() =>
             {
@@ -515,9 +515,9 @@
                 IsChangeLan = true;
                 JsonHepler.ChangeJson("isChangeLan", IsChangeLan.ToString());
                 string sValue = null;
-                ComboBoxOCRList.TryGetValue(obj.ToString(), out sValue);
+                ComboBoxOCRList.TryGetValue(flag.ToString(), out sValue);
                 SelectedOCRValue = sValue;
-                SelectedOCRFlag = obj.ToString();
+                SelectedOCRFlag = flag.ToString();
                 OCRLogHelper.WriteLog("OCRSelectItemClickChanged=======>start" + SelectedOCRValue);
                 JsonHepler.ChangeJson("OCRSelectlanguage", SelectedOCRFlag);
 
@@ -662,16 +662,16 @@
             try
             {
                 SelectedTrFlag = JsonHepler.GetJsonValue("TranslateSelectlanguage").ToString();
-                string sValue = null;
-                ComboBoxTranslateList.TryGetValue(SelectedTrFlag, out sValue);
-                SelectedTrValue = sValue;
+                string trValue = null;
+                ComboBoxTranslateList.TryGetValue(SelectedTrFlag, out trValue);
+                SelectedTrValue = trValue;
 
                 JsonHepler.ChangeJson("TrSelectlanguageValue", SelectedTrValue);
 
                 SelectedOCRFlag = JsonHepler.GetJsonValue("OCRSelectlanguage").ToString();
-                string sValue2 = null;
-                ComboBoxOCRList.TryGetValue(SelectedOCRFlag, out sValue2);
-                SelectedOCRValue = sValue2;
+                string ocrValue = null;
+                ComboBoxOCRList.TryGetValue(SelectedOCRFlag, out ocrValue);
+                SelectedOCRValue = ocrValue;
 
                 JsonHepler.ChangeJson("OCRSelectlanguageValue", SelectedOCRValue);
 
@@ -734,8 +734,8 @@
                         InitHelper.WriteLog("Resources downloaded successfully");
                         string currentOcrFilePath = FunctionHepler.CurrentOCRFilePath;
                         string fileName = "RecModel";
-                        string Language = _downloadOCRFlag + ".zip";
-                        string zipFilepath = Path.Combine(currentOcrFilePath, fileName, Language);
+                        string zipName = _downloadOCRFlag + ".zip";
+                        string zipFilepath = Path.Combine(currentOcrFilePath, fileName, zipName);
                         DecompressFile(zipFilepath, Path.Combine(currentOcrFilePath, fileName));
                         // DecompressFile only logs a failure, so the model folder tells whether
                         // recognition can run.
@@ -781,15 +781,15 @@
             try
             {
                 // 7z lives in the program's folder, whatever the current directory.
-                string zipPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "7z", "7z.exe");
-                string unZipDir = "x \"" + zipFilepath + "\" -o\"" + FileDir + "\" -y";
+                string sevenZipPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "7z", "7z.exe");
+                string arguments = "x \"" + zipFilepath + "\" -o\"" + FileDir + "\" -y";
 
 
                 using (Process p = new Process
                 {
                     StartInfo = {
-                    FileName = zipPath,
-                    Arguments = unZipDir,
+                    FileName = sevenZipPath,
+                    Arguments = arguments,
                     UseShellExecute = false,
                     RedirectStandardInput = true,
                     RedirectStandardOutput = true,
@@ -810,7 +810,7 @@
                     else
                     {
                         InitHelper.WriteLog("Decompression Fail");
-                        InitHelper.WriteLog("Decompression Fail=======> " + zipPath + "==========" + unZipDir);
+                        InitHelper.WriteLog("Decompression Fail=======> " + sevenZipPath + "==========" + arguments);
                     }
                 }
 

@@ -235,13 +235,13 @@ namespace ScreenshotOCRCommon.ViewModels
         /// Saves the page's Frame into the navigation service and then opens the home page. Both
         /// must happen in this order, because navigation needs the frame set first.
         /// </summary>
-        private void OnFrameLoaded(object obj)
+        private void OnFrameLoaded(object frame)
         {
             OCRLogHelper.WriteLog("MainWindowVM OnFrameLoaded.");
             try
             {
                 OCRLogHelper.WriteLog("Navigate To HomePage.");
-                Navigate.Frame = obj as Frame;
+                Navigate.Frame = frame as Frame;
                 Navigate.NavigateTo(PageToken.HomePage);
             }
             catch (Exception ex)
