@@ -330,33 +330,33 @@ namespace ScreenshotOCRCommon.Heplers
             else
             {
                 OCRLogHelper.WriteLog("MainDoRecognitionStartelse=======>");
-                int isnull = -1;
-                OCRLogHelper.WriteLog("Cath=======>" + isnull);
-                OCRLogHelper.WriteLog("DoRecognition=======>" + isnull);
+                int ocrRes = -1;
+                OCRLogHelper.WriteLog("Cath=======>" + ocrRes);
+                OCRLogHelper.WriteLog("DoRecognition=======>" + ocrRes);
                 OCRLogHelper.WriteLog("DoRecognitionlangue=======>" + tarInfo);
-                isnull = DoRecognition(tarInfo, imgpath, out _OCRResText);
-                OCRLogHelper.WriteLog("DoRecognitionchangeRes=======>" + isnull);
+                ocrRes = DoRecognition(tarInfo, imgpath, out _OCRResText);
+                OCRLogHelper.WriteLog("DoRecognitionchangeRes=======>" + ocrRes);
                 OCRLogHelper.WriteLog("OCRStart=======>");
-                OCRLogHelper.WriteLog("OCRStart=======>" + isnull);
+                OCRLogHelper.WriteLog("OCRStart=======>" + ocrRes);
                 // 0 shows the result window with network state. 1 shows it in no-connection state.
                 // 2 only shows a warning about empty content.
-                if (isnull == 0)
+                if (ocrRes == 0)
                 {
-                    OCRLogHelper.WriteLog("OCRStart1=======>" + isnull);
+                    OCRLogHelper.WriteLog("OCRStart1=======>" + ocrRes);
                     OCRsuccess?.Invoke(_OCRResText);
                     ShowOCRMainWin(culture, productName, owner, isDisplayTitle, isHaveWifi);
 
                 }
-                else if (isnull == 2)
+                else if (ocrRes == 2)
                 {
-                    OCRLogHelper.WriteLog("OCRStart2=======>" + isnull);
+                    OCRLogHelper.WriteLog("OCRStart2=======>" + ocrRes);
                     SetInfos(culture, productName);
                     Thread.Sleep(1500);
                     ToastHepler.ShowWarn?.Invoke(null, Application.Current?.Resources["Failed_to_recognize_due_to_empty_screenshot_conten"]?.ToString());
                 }
-                else if (isnull == 1)
+                else if (ocrRes == 1)
                 {
-                    OCRLogHelper.WriteLog("OCRStart3=======>" + isnull);
+                    OCRLogHelper.WriteLog("OCRStart3=======>" + ocrRes);
                     OCRsuccess?.Invoke(_OCRResText);
                     ShowOCRMainWin(culture, productName, owner, isDisplayTitle, false);
                 }
@@ -395,7 +395,7 @@ namespace ScreenshotOCRCommon.Heplers
             _trlabel = tarInfo;
             if (!IsOCRavailable())
                 return "";
-            int isnull = -1;
+            int ocrRes = -1;
             ChangeOCRstate?.Invoke(OCRState.Start);
             Boolean isTimeOut = false;
             ManualResetEvent ev = new ManualResetEvent(false);
@@ -404,7 +404,7 @@ namespace ScreenshotOCRCommon.Heplers
             //带超时的处理
             Thread thread = new Thread(() =>
             { try {
-                    isnull = DoRecognition(tarInfo, imgpath, out ocrResText);
+                    ocrRes = DoRecognition(tarInfo, imgpath, out ocrResText);
                 }
                 catch (Exception ex)
                 {
@@ -430,12 +430,12 @@ namespace ScreenshotOCRCommon.Heplers
             {
                 ev.Dispose();
                 _OCRResText = ocrResText;
-                if (isnull == 0)
+                if (ocrRes == 0)
                 {
                     ChangeOCRstate?.Invoke(OCRState.Success);
                     OCRsuccess?.Invoke(_OCRResText);
                 }
-                OCRLogHelper.WriteLog("MainOCRRes=======>" + isnull);
+                OCRLogHelper.WriteLog("MainOCRRes=======>" + ocrRes);
 
 
             }

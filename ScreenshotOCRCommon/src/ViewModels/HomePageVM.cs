@@ -294,7 +294,7 @@
         /// Fills the translation language list for the current UI language. UpdateConfiguration
         /// reads this list, so it must be loaded first.
         /// </summary>
-        private void AssemblyUnitList()
+        private void LoadTranslateList()
         {
             Dictionary<string, string> dictionary = GetResourceFileHelper.GetTranslateLanInfo(MainWindowVM.Instance.CurrentLanguage);
 
@@ -372,7 +372,7 @@
             Task.Factory.StartNew(() =>
             {
                 LoadOCRList();
-                AssemblyUnitList();
+                LoadTranslateList();
                 UpdateConfiguration();
 
                 OCRResText = MainWindowVM.Instance.OCRResText;
