@@ -297,8 +297,7 @@ namespace ScreenshotOCRCommon.Heplers
             //1.再次判断是否已经下载，如果没有则进行下载
             var selectedFilePath = FunctionHepler.CurrentOCRFilePath;
             string langsFile = "RecModel";
-            string langType = SelectedOCRFlag;
-            var checkPath = Path.Combine(selectedFilePath, langsFile, langType);
+            var checkPath = Path.Combine(selectedFilePath, langsFile, SelectedOCRFlag);
             // _isShow is true only on the call made after a download, which keeps the "Scanning"
             // toast from showing a second time.
             if (!_isShow)
@@ -531,8 +530,7 @@ namespace ScreenshotOCRCommon.Heplers
         {
             var selectedFilePath = FunctionHepler.CurrentOCRFilePath;
             string langsFile = "RecModel";
-            string langType = SelectedOCRFlag;
-            var checkPath = Path.Combine(selectedFilePath, langsFile, langType);
+            var checkPath = Path.Combine(selectedFilePath, langsFile, SelectedOCRFlag);
             if (!Directory.Exists(checkPath))
             {
 

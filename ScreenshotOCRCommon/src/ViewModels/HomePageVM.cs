@@ -296,9 +296,7 @@
         /// </summary>
         private void LoadTranslateList()
         {
-            Dictionary<string, string> dictionary = GetResourceFileHelper.GetTranslateLanInfo(MainWindowVM.Instance.CurrentLanguage);
-
-            this.ComboBoxTranslateList = dictionary;
+            this.ComboBoxTranslateList = GetResourceFileHelper.GetTranslateLanInfo(MainWindowVM.Instance.CurrentLanguage);
         }
         /// <summary>
         /// Fills the recognition language list for the current UI language. UpdateConfiguration
@@ -306,8 +304,7 @@
         /// </summary>
         private void LoadOCRList()
         {
-            Dictionary<string, string> dictionary = GetResourceFileHelper.GetOCRLanInfo(MainWindowVM.Instance.CurrentLanguage);
-            this.ComboBoxOCRList = dictionary;
+            this.ComboBoxOCRList = GetResourceFileHelper.GetOCRLanInfo(MainWindowVM.Instance.CurrentLanguage);
         }
         #endregion
 
@@ -535,10 +532,9 @@
                 }
                 string currentOcrFilePath = FunctionHepler.CurrentOCRFilePath;
                 string fileName = "RecModel";
-                string Language = SelectedOCRFlag;
                 // The model counts as present when the folder CurrentOCRFilePath/RecModel/<flag>
                 // exists; nothing inside it is checked.
-                if (!Directory.Exists(Path.Combine(currentOcrFilePath, fileName, Language)))//不存在该模型
+                if (!Directory.Exists(Path.Combine(currentOcrFilePath, fileName, SelectedOCRFlag)))//不存在该模型
                 {
                     OCRState = OCRState.Start;
                     //判断当前网络是否与互连网连接
