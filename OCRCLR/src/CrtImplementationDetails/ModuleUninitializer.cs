@@ -25,7 +25,7 @@ namespace CrtImplementationDetails
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				// The ref lockTaken records whether the lock was actually taken, so the finally block
+				// The lockTaken flag records whether the lock was actually taken, so the finally block
 				// releases it only in that case.
 				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				RuntimeHelpers.PrepareDelegate(handler);
